@@ -1,0 +1,83 @@
+using System;
+
+namespace ConvertToUTF8
+{
+    public class XmlConvertex
+    {
+        #region Constructors
+        public XmlConvertex()
+        {
+        }
+        #endregion
+
+        #region Public Methods
+        /// <summary>
+        /// Writes sourcefile + ".tmp" (a.xml becomes a.xml.tmp) in UTF-8 with a byte order mark,
+        /// and leaves the source unchanged.
+        /// </summary>
+        public void ANSItoUTF8(String sourcefile)
+        {
+            String destfile = sourcefile + ".tmp";
+            System.IO.FileInfo source = new System.IO.FileInfo(sourcefile);
+
+            if (source.Exists)
+            {
+                Console.WriteLine("ANSItoUTF8 Load: " + sourcefile);
+
+                System.IO.StreamReader sr = new System.IO.StreamReader(sourcefile, System.Text.Encoding.Default);
+
+                if (sr.CurrentEncoding != System.Text.Encoding.UTF8)
+                {
+                    System.IO.StreamWriter sw = new System.IO.StreamWriter(destfile, false, System.Text.Encoding.UTF8);
+
+                    System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+                    // Loading does not resolve external DTDs or entities.
+                    doc.XmlResolver = null;
+                    doc.Load(sourcefile);
+                    // Assumes the first node is the XML declaration; its text is replaced wherever
+                    // it appears verbatim in the raw file.
+                    String oldHeader = doc.FirstChild.InnerText;
+
+                    String newHeader = "version=\"1.0\" encoding=\"UTF-8\"";
+
+                    string result = sr.ReadToEnd().Replace(oldHeader, newHeader);
+
+                    sw.Write(result);
+
+                    sw.Close();
+
+                    Console.WriteLine("ANSItoUTF8 eseguita correttamente sul file: " + destfile);
+                }
+                else
+                {
+                    Console.WriteLine("ANSItoUTF8 non necessaria sul file: " + sourcefile);
+                }
+
+                sr.Close();
+            }
+        }
+
+        public void ReplaceFile(String source, String dest)
+        {
+            System.IO.FileInfo fInfo = new System.IO.FileInfo(source);
+            System.IO.FileInfo destInfo = new System.IO.FileInfo(dest);
+
+            if (fInfo.Exists)
+            {
+                // MoveTo fails if dest exists, so dest is deleted first; a missing source leaves
+                // dest untouched.
+                if (destInfo.Exists)
+                    destInfo.Delete();
+
+                fInfo.MoveTo(dest);
+
+                Console.WriteLine(dest + " conversione terminata con successo");
+                Console.WriteLine("");
+            }
+        }
+        #endregion
+
+    }
+
+
+}
