@@ -149,7 +149,7 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
             
             // 3010 is the Windows Installer code for success with a restart needed. It is passed
             // back as is so the caller can tell it apart from a failure.
-            if ((p.ExitCode & 3010) == 3010)
+            if (p.ExitCode == 3010)
                 return 3010;
             else if (p.ExitCode != 0)
             {
