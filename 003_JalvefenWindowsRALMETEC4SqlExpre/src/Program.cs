@@ -56,6 +56,8 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
                     return (int)InstallerReturnValues.ERROR_MOVING_DBS;
                 if (arguments.HasCmd(CommandLine.DetachDbs) && !installer.DetachDBs(arguments[CommandLine.DetachDbs].ToString().ToLower() == "true"))
                     return (int)InstallerReturnValues.ERROR_DETACHING_DBS;
+                if (arguments.HasCmd(CommandLine.Uninstall) && !installer.UninstallSqlInstance())
+                    return (int)InstallerReturnValues.UNINSTALLATION_ERROR;
 
                 return (int)InstallerReturnValues.EVERYTHING_OK;
             }

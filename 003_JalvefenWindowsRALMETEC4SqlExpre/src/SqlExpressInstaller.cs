@@ -230,7 +230,15 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
             }
             // The folder is opened to "Everyone" only while the attach runs. Later it is reduced
             // again by removing that same rule.
-            _setFullPermissionsToFolder(PathManager.DbFilesFolder);
+            try
+            {
+                _setFullPermissionsToFolder(PathManager.DbFilesFolder);
+            }
+            catch (PlatformNotSupportedException e)
+            {
+                // Folder access rules are not available on every platform; the attach goes on without them.
+                _log.WriteToLog("Could not change directory permissions. Error: " + e.Message);
+            }
             Dictionary<DbType, string> dbFileNames = _loadDBFileNames();
             foreach (string d in dbFileNames.Values)
             {
@@ -241,7 +249,14 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
                 if (!_attachDB(dbName, dbFilePath))
                     return false;
             }
-            _removePermissionsToFolder(PathManager.DbFilesFolder);
+            try
+            {
+                _removePermissionsToFolder(PathManager.DbFilesFolder);
+            }
+            catch (PlatformNotSupportedException e)
+            {
+                _log.WriteToLog("Could not restore directory permissions. Error: " + e.Message);
+            }
             _log.WriteToLog("Dbs attached!");
             Program.UserFeedback("Dbs attached!", 1000);
             Program.WriteDebug("Dbs attached!", false, 1000);
@@ -250,10 +265,12 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
 
         /// <summary>
         /// Points each database's log file at LogDbsFilesFolder, then moves the physical .ldf file
-        /// there. Failures for one database are only logged, and the method still returns true.
+        /// there. A failure for one database is logged, the others are still moved, and the method
+        /// returns false.
         /// </summary>
         public bool MoveDBLogFiles()
         {
+            bool allMoved = true;
             Program.UserFeedback("Moving files...", 1000);
             _log.WriteToLog("Changing db files paths...");
             Program.WriteDebug("Changing db files paths...", false, 1000);
@@ -370,6 +387,7 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
                     }
                     catch (Exception e)
                     {
+                        allMoved = false;
                         Program.WriteDebug("Could not change db files path: " + e.Message, false, 0);
                         _log.WriteToLog("Could not change db files path: " + e.Message);
                         if (e.InnerException != null)
@@ -380,6 +398,8 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
                     }
                 }
             }
+            if (!allMoved)
+                return false;
             _log.WriteToLog("Db files path changed correctly");
             Program.WriteDebug("Db files path changed correctly", false, 1000);
             Program.UserFeedback("Files moved correctly!", 1000);
@@ -524,6 +544,33 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
             Program.UserFeedback("Dbs detach finished!", 1000);
             _log.WriteToLog("All dbs detached correctly!");
             Program.WriteDebug("All dbs detached correctly!", false, 1000);
+            return true;
+        }
+
+        /// <summary>
+        /// Stops and deletes the instance, as AttachDBs does for an old one. Fails when the
+        /// instance name is unknown or the instance still answers afterwards.
+        /// </summary>
+        public bool UninstallSqlInstance()
+        {
+            Program.UserFeedback("Uninstalling sql instance...", 1000);
+            _log.WriteToLog("Uninstalling sql instance '" + _sqlInstanceName + "'...");
+            Program.WriteDebug("Uninstalling sql instance '" + _sqlInstanceName + "'...", false, 1000);
+
+            if (string.IsNullOrEmpty(_sqlInstanceName))
+            {
+                Program.WriteDebug("Could not uninstall cause sql instance name is null or empty", false, 1000);
+                _log.WriteToLog("Could not uninstall cause sql instance name is null or empty");
+                return false;
+            }
+            _runSqlLocalDbCommand("stop " + _sqlInstanceName);
+            _runSqlLocalDbCommand("delete " + _sqlInstanceName);
+            if (_sqlInstanceExists(_sqlInstanceName))
+                return false;
+
+            Program.UserFeedback("Sql instance uninstalled!", 1000);
+            _log.WriteToLog("Sql instance uninstalled!");
+            Program.WriteDebug("Sql instance uninstalled!", false, 1000);
             return true;
         }
 

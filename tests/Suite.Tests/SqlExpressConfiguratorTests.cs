@@ -15,11 +15,7 @@ namespace Suite.Tests
         [Fact]
         public void ExtractDbs_UnpacksEveryTrmArchiveIntoTheRalmetecFolder()
         {
-            string brand = Programs.NewBrandRoot(), source = Programs.NewFolder(), archives = Programs.NewFolder();
-            Directory.CreateDirectory(Path.Combine(source, "tcrmi"));
-            File.WriteAllText(Path.Combine(source, "tcrmi", "1.primary.JALVEFEN.mdf"), "primary");
-            File.WriteAllText(Path.Combine(source, "tcrmi", "1.primary.JALVEFEN_log.ldf"), "log");
-            Assert.Equal(0, Programs.Exec("7z", "a -bd " + Path.Combine(archives, "dbs.trm") + " tcrmi", source).Code);
+            string brand = Programs.NewBrandRoot(), archives = MakeArchiveFolder("1.primary.JALVEFEN");
 
             var run = Programs.Run(Exe, "-ExtractDbs " + archives, brand);
 
@@ -27,8 +23,60 @@ namespace Suite.Tests
             Assert.Contains("] 100/100", run.Output);
             Assert.Contains("Archives have been extracted!", run.Output);
             string target = Path.Combine(brand, "install", "Data", "ralmetec", "tcrmi");
-            Assert.Equal("primary", File.ReadAllText(Path.Combine(target, "1.primary.JALVEFEN.mdf")));
-            Assert.Equal("log", File.ReadAllText(Path.Combine(target, "1.primary.JALVEFEN_log.ldf")));
+            Assert.Equal("1.primary.JALVEFEN", File.ReadAllText(Path.Combine(target, "1.primary.JALVEFEN.mdf")));
+            Assert.Equal("1.primary.JALVEFEN log", File.ReadAllText(Path.Combine(target, "1.primary.JALVEFEN_log.ldf")));
+        }
+
+        static string MakeArchiveFolder(params string[] names)
+        {
+            string source = Programs.NewFolder(), archives = Programs.NewFolder();
+            Directory.CreateDirectory(Path.Combine(source, "tcrmi"));
+            foreach (string name in names)
+            {
+                File.WriteAllText(Path.Combine(source, "tcrmi", name + ".mdf"), name);
+                File.WriteAllText(Path.Combine(source, "tcrmi", name + "_log.ldf"), name + " log");
+            }
+            Assert.Equal(0, Programs.Exec("7z", "a -bd " + Path.Combine(archives, "dbs.trm") + " tcrmi", source).Code);
+            return archives;
+        }
+
+        [Fact]
+        public void Databases_AreAttachedMovedDetachedAndTheInstanceUninstalled()
+        {
+            string brand = Programs.NewBrandRoot(), archives = MakeArchiveFolder("7.primary.JALVEFEN", "7.addon.JALVEFEN");
+            string instance = Path.Combine(brand, "localdb", "RALMETEC_42"), data = Path.Combine(brand, "install", "Data", "ralmetec", "tcrmi");
+            string logs = Path.Combine(brand, "commondata", "Data", "Log", "tcrmi");
+
+            Assert.Equal(0, Programs.Run(Exe, "-ExtractDbs " + archives + " -AttachDbs -MoveDbFiles", brand).Code);
+            Assert.True(File.Exists(Path.Combine(instance, "running")));
+            Assert.Equal(new[] { Path.Combine(data, "7.addon.JALVEFEN.mdf"), Path.Combine(logs, "7.addon.JALVEFEN_log.ldf") },
+                File.ReadAllLines(Path.Combine(instance, "databases", "7.addon.JALVEFEN")));
+            Assert.Equal("7.primary.JALVEFEN log", File.ReadAllText(Path.Combine(logs, "7.primary.JALVEFEN_log.ldf")));
+            Assert.False(File.Exists(Path.Combine(data, "7.primary.JALVEFEN_log.ldf")));
+
+            Assert.Equal(0, Programs.Run(Exe, "-DetachDbs true", brand).Code);
+            Assert.Empty(Directory.GetFiles(Path.Combine(instance, "databases")));
+            Assert.Empty(Directory.GetFiles(data));
+            Assert.Empty(Directory.GetFiles(logs));
+
+            Assert.Equal(0, Programs.Run(Exe, "-Uninstall", brand).Code);
+            Assert.False(Directory.Exists(instance));
+        }
+
+        [Fact]
+        public void InstanceJobs_FailWithTheirCodes()
+        {
+            string brand = Programs.NewBrandRoot();
+            Programs.Run(Exe, "-ExtractDbs " + MakeArchiveFolder("7.primary.JALVEFEN"), brand);
+
+            // No instance runs: the log file cannot be moved.
+            Assert.Equal(Code(-4), Programs.Run(Exe, "-MoveDbFiles", brand).Code);
+
+            // Without the id file there is no instance name.
+            File.Delete(Path.Combine(brand, "install", "Data", "id_file"));
+            Assert.Equal(Code(-5), Programs.Run(Exe, "-AttachDbs", brand).Code);
+            Assert.Equal(Code(-6), Programs.Run(Exe, "-DetachDbs", brand).Code);
+            Assert.Equal(Code(-7), Programs.Run(Exe, "-Uninstall", brand).Code);
         }
 
         [Fact]
