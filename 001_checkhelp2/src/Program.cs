@@ -393,9 +393,6 @@ namespace checkhelp2
 
             try
             {
-                // Inside this initializer, brandyLiteVariable still refers to the previous
-                // instance, so BRAND_Layout_XML below uses the old BRAND_Logo_ID, not the one set
-                // here.
                 brandyLiteVariable = new BrandyLiteVariable()
                 {
                     BRAND_ID = brandyMgr.Get_ID(),
@@ -436,7 +433,7 @@ namespace checkhelp2
                     BRAND_Agri_DataDir_Paths = brandyMgr.Get_Agri_DataDir_Paths(),
                     BRAND_Marine_DataDir_Paths = brandyMgr.Get_Marine_DataDir_Paths(),
 
-                    BRAND_Layout_XML = Path.Combine(Path.Combine(brandyMgr.Get_Current_InstallDir_Paths().Conf, checkhelp2.Properties.Settings.Default.APPLICATION_NAME), string.Format(checkhelp2.Properties.Settings.Default.LAYOUT_XML_BRAND_FILENAME, brandyLiteVariable.BRAND_Logo_ID)),
+                    BRAND_Layout_XML = Path.Combine(Path.Combine(brandyMgr.Get_Current_InstallDir_Paths().Conf, checkhelp2.Properties.Settings.Default.APPLICATION_NAME), string.Format(checkhelp2.Properties.Settings.Default.LAYOUT_XML_BRAND_FILENAME, ((int)brandyMgr.Get_ID()).ToString())),
 
                     BRAND_Layout_LandPort_XML_Landscape_LTR = Path.Combine(Path.Combine(brandyMgr.Get_Current_InstallDir_Paths().Conf, checkhelp2.Properties.Settings.Default.APPLICATION_NAME), checkhelp2.Properties.Settings.Default.LAYOUT_LANDPORT_XML_LANDSCAPE_LTR_FILENAME),
                     BRAND_Layout_LandPort_XML_Portrait_LTR = Path.Combine(Path.Combine(brandyMgr.Get_Current_InstallDir_Paths().Conf, checkhelp2.Properties.Settings.Default.APPLICATION_NAME), checkhelp2.Properties.Settings.Default.LAYOUT_LANDPORT_XML_PORTRAIT_LTR_FILENAME),

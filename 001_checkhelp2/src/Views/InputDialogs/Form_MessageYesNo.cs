@@ -54,19 +54,19 @@ namespace checkhelp2.Views.InputDialogs
             switch (tipo)
             {
                 case TipoMessaggio.Avviso:
-                    panel_image.BackgroundImage = System.Drawing.Image.FromFile(Path.Combine(Program.brandyLiteVariable.BRAND_Current_InstallDir_Images_Path, @"Avviso\Avviso_64_A.png"));
+                    panel_image.BackgroundImage = System.Drawing.Image.FromFile(Path.Combine(Program.brandyLiteVariable.BRAND_Current_InstallDir_Images_Path, @"Avviso/Avviso_64_A.png"));
                     break;
                 case TipoMessaggio.Domanda:
-                    panel_image.BackgroundImage = System.Drawing.Image.FromFile(Path.Combine(Program.brandyLiteVariable.BRAND_Current_InstallDir_Images_Path, @"Help\Help_64_A.png"));
+                    panel_image.BackgroundImage = System.Drawing.Image.FromFile(Path.Combine(Program.brandyLiteVariable.BRAND_Current_InstallDir_Images_Path, @"Help/Help_64_A.png"));
                     break;
                 case TipoMessaggio.Errore:
-                    panel_image.BackgroundImage = System.Drawing.Image.FromFile(Path.Combine(Program.brandyLiteVariable.BRAND_Current_InstallDir_Images_Path, @"Attenzione\Attenzione_64_A.png"));
+                    panel_image.BackgroundImage = System.Drawing.Image.FromFile(Path.Combine(Program.brandyLiteVariable.BRAND_Current_InstallDir_Images_Path, @"Attenzione/Attenzione_64_A.png"));
                     break;
                 case TipoMessaggio.Informazione:
-                    panel_image.BackgroundImage = System.Drawing.Image.FromFile(Path.Combine(Program.brandyLiteVariable.BRAND_Current_InstallDir_Images_Path, @"Info\Info_64_A.png"));
+                    panel_image.BackgroundImage = System.Drawing.Image.FromFile(Path.Combine(Program.brandyLiteVariable.BRAND_Current_InstallDir_Images_Path, @"Info/Info_64_A.png"));
                     break;
                 case TipoMessaggio.Richiesta:
-                    panel_image.BackgroundImage = System.Drawing.Image.FromFile(Path.Combine(Program.brandyLiteVariable.BRAND_Current_InstallDir_Images_Path, @"Help\Help_64_A.png"));
+                    panel_image.BackgroundImage = System.Drawing.Image.FromFile(Path.Combine(Program.brandyLiteVariable.BRAND_Current_InstallDir_Images_Path, @"Help/Help_64_A.png"));
                     break;
 
             }
