@@ -900,7 +900,7 @@ static public bool blu = false;
 					// On PC only, releasing mouse capture and sending a caption left-click
 					// (WM_NCLBUTTONDOWN 161 with HT_CAPTION 2) lets the system drag the window.
 					ReleaseCapture();  
-					SendMessage(this.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);  
+					SendMessage(this.Handle, (uint)WM_NCLBUTTONDOWN, HT_CAPTION, 0);  
 				}  
 			}
 		}

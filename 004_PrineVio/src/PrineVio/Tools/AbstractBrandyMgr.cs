@@ -157,6 +157,17 @@ namespace PrineVio.Tools
         /// </summary>
         public abstract INSTALLTYPE GetInstallProductType();
 		public abstract ACTIVETYPE GetActiveProductType();
+        /// <summary>
+        /// The Windows GetDriveType values that the drive browser tells apart.
+        /// </summary>
+        public enum DRIVE_TYPE
+        {
+            DRIVE_REMOVABLE = 2,
+            DRIVE_FIXED = 3,
+            DRIVE_NETWORK = 4,
+            DRIVE_CDROM = 5
+        }
+
         public abstract COMPONENT GetComponent();
 		public abstract PLATFORM GetPlatform();
         public abstract GAS_COMPLIANT IsMpGasCompliant();

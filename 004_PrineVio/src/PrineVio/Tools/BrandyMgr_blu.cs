@@ -356,19 +356,19 @@ namespace PrineVio.Tools
 			byte id=0;
 			try
 			{
-				if(GetInstallProductType(ref id)!=0)
+				if(GetActiveProductType(ref id)!=0)
 				{
 					return (ACTIVETYPE)id;
 				}
 				else
 				{
-                    Log.writeLog("GetInstallProductType() return FALSE");
+                    Log.writeLog("GetActiveProductType() return FALSE");
 					return ACTIVETYPE.BRAND_ACTIVETYPE_UNKNOWN;
 				}
 			}
 			catch(Exception ex)
 			{
-                Log.writeLog("Exception in GetInstallProductType():" + ex.ToString());
+                Log.writeLog("Exception in GetActiveProductType():" + ex.ToString());
 				return ACTIVETYPE.BRAND_ACTIVETYPE_UNKNOWN;
 			}
 		}

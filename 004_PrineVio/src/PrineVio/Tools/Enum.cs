@@ -80,12 +80,6 @@ namespace PrineVio.Tools
 	#endregion
 	
 	#region UIcolor
-    internal enum ThemeStyle
-    {
-    	RALMETEC3,
-    	RALMETEC4
-    }
-    
 	/// <summary>
 	/// Values are explicit and out of declaration order (62–71 are scattered across groups). A new
 	/// colour needs the next free number, currently 76. A repeated number would silently alias two

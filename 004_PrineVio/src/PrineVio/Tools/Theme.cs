@@ -89,200 +89,200 @@ namespace PrineVio.Tools
             //HEADER
             XmlNode node;
             node = wizardLayout.SelectSingleNode(@"/root/form/header/pnlDockPadding/bkgcolor");
-            UI_colors[(int)LIST_COLOR.header_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.HEADER_PNLDOCKPADDING_BKG] = node.InnerText;
 
             node = wizardLayout.SelectSingleNode(@"/root/form/header/lbltitle/forecolor");
-            UI_colors[(int)LIST_COLOR.headerlbltitle_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.HEADER_LBLBTITLE_FORE] = node.InnerText;
 
             node = wizardLayout.SelectSingleNode(@"/root/form/header/lbltitle/bkgcolor");
-            UI_colors[(int)LIST_COLOR.headerlbltitle_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.HEADER_LBLBTITLE_BKG] = node.InnerText;
 
             node = wizardLayout.SelectSingleNode(@"/root/form/header/pnlImg/bkgcolor");
-            UI_colors[(int)LIST_COLOR.headerpnlImg_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.HEADER_PNLIMG_BKG] = node.InnerText;
             //HEADER BORDER
             node = wizardLayout.SelectSingleNode(@"/root/form/header/border/bkgcolor");
-            UI_colors[(int)LIST_COLOR.header_border] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.HEADER_BORDER_BKG] = node.InnerText;
             //INFO_CONTAINER
             node = wizardLayout.SelectSingleNode(@"/root/form/infocontainer/lbltitle/bkgcolor");
-            UI_colors[(int)LIST_COLOR.infolbl_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.INFOC_LBLTITLE_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/infocontainer/lbltitle/forecolor");
-            UI_colors[(int)LIST_COLOR.infolbl_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.INFOC_LBLTITLE_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/infocontainer/bkgcolor");
-            UI_colors[(int)LIST_COLOR.infocontainer_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.INFOC_BKG] = node.InnerText;
 
             
             //WIZARD PAGE
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardpage/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wizardpage_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WIZPAGE_BKG] = node.InnerText;
             //WIZARD
             node = wizardLayout.SelectSingleNode(@"/root/form/wizard/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wizard_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WIZ_BKG] = node.InnerText;
             //WIZARD PNL BUTTON
             node = wizardLayout.SelectSingleNode(@"/root/form/wizard/pnlbutton/bkgcolor");
-            UI_colors[(int)LIST_COLOR.pnlbutwizard_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WIZ_PNLBUTTON_BKG] = node.InnerText;
             //WIZARD BUTTON
             node = wizardLayout.SelectSingleNode(@"/root/form/wizard/pnlbutton/button/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wizardbutton_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WIZ_PNLBUTTON_BT_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizard/pnlbutton/button/forecolor");
-            UI_colors[(int)LIST_COLOR.wizardbutton_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WIZ_PNLBUTTON_BT_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizard/pnlbutton/button/bkgcolorclick");
-            UI_colors[(int)LIST_COLOR.wizardbutton_bkgcolorclick] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WIZ_PNLBUTTON_BTCLICK_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizard/pnlbutton/button/forecolorclick");
-            UI_colors[(int)LIST_COLOR.wizardbutton_forecolorclick] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WIZ_PNLBUTTON_BTCLICK_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizard/pnlbutton/button/bkgcolordisabled");
-            UI_colors[(int)LIST_COLOR.wizardbutton_bkgcolordisabled] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WIZ_PNLBUTTON_BTDISABLED_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizard/pnlbutton/button/forecolordisabled");
-            UI_colors[(int)LIST_COLOR.wizardbutton_forecolordisabled] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WIZ_PNLBUTTON_BTDISABLED_FORE] = node.InnerText;
             
             //WIZARD BORDER
             node = wizardLayout.SelectSingleNode(@"/root/form/wizard/border/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wizard_border] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WIZ_BORDER_BKG] = node.InnerText;
             //PRODUCT IMG
             node = wizardLayout.SelectSingleNode(@"/root/form/productimg/radiobutton/bkgcolor");
-            UI_colors[(int)LIST_COLOR.productimg_radiobtn_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.PRODIMG_RADIO_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/productimg/radiobutton/forecolor");
-            UI_colors[(int)LIST_COLOR.productimg_radiobtn_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.PRODIMG_RADIO_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/productimg/checkbox/bkgcolor");
-            UI_colors[(int)LIST_COLOR.productimg_checkbox_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.PRODIMG_CHECKBOX_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/productimg/checkbox/forecolor");
-            UI_colors[(int)LIST_COLOR.productimg_checkbox_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.PRODIMG_CHECKBOX_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/productimg/label/forecolor");
-            UI_colors[(int)LIST_COLOR.productimg_lbl_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.PRODIMG_LABEL_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/productimg/label/forecolorclick");
-            UI_colors[(int)LIST_COLOR.productimg_lbl_forecolorclick] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.PRODIMG_LABELCLICK_FORE] = node.InnerText;
 
             //WIZARDFORM------
             //WIZARDFORM PANELS
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/infocontainer/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wfpanel_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_INFOC_BKG] = node.InnerText;
             //WIZARDFORM LABELS
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/lbltitle/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wflbl_title_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_LBLTITLE_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/lbltitle/forecolor");
-            UI_colors[(int)LIST_COLOR.wflbl_title_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_LBLTITLE_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/lbldescription/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wflbl_desc_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_LBLDESCRIPTION_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/lbldescription/forecolor");
-            UI_colors[(int)LIST_COLOR.wflbl_desc_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_LBLDESCRIPTION_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/lblgeneric/forecolor");
-            UI_colors[(int)LIST_COLOR.wflbl_generic_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_LBLGENERIC_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/lblgeneric/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wflbl_generic_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_LBLGENERIC_BKG] = node.InnerText;
             //WIZARDFORM BUTTON
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/buttonquikmenu/forecolor");
-            UI_colors[(int)LIST_COLOR.wfbtn_quikmenu_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_BTQUIK_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/buttonquikmenu/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wfbtn_quikmenu_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_BTQUIK_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/buttonquikmenu/forecolorclick");
-            UI_colors[(int)LIST_COLOR.wfbtn_quikmenu_forecolorclick] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_BTQUIKCLICK_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/buttonquikmenu/bkgcolorclick");
-            UI_colors[(int)LIST_COLOR.wfbtn_quikmenu_bkgcolorclick] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_BTQUIKCLICK_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/panelimg/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wfpanelimg_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_PNLIMAGE_BKG] = node.InnerText;
             //WIZARDFORM CHECKBOX FORM
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/ckgeneric/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wfck_generic_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_CKGENERIC_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/ckgeneric/forecolor");
-            UI_colors[(int)LIST_COLOR.wfck_generic_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_CKGENERIC_FORE] = node.InnerText;
             //WIZARDFORM BUTTON LOGO
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/buttonlogo/forecolor");
-            UI_colors[(int)LIST_COLOR.wfbtnlogo_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_BTNLOGO_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/buttonlogo/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wfbtnlogo_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_BTNLOGO_BKG] = node.InnerText;
             // BORDERCOLOR LOGO
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/buttonlogo/bordercolor");
-            UI_colors[(int)LIST_COLOR.wfbtnlogo_bordercolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_BTNLOGO_BORDER] = node.InnerText;
             //WIZARDFORMM BUTTON FINDCOM
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/buttonfindcom/forecolor");
-            UI_colors[(int)LIST_COLOR.wfbtnfindcom_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_BTNCOM_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/buttonfindcom/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wfbtnfindcom_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_BTNCOM_BKG] = node.InnerText;
             // BORDERCOLOR COMBO
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/buttonfindcom/bordercolor");
-            UI_colors[(int)LIST_COLOR.wfbtnfindcom_bordercolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_BTNCOM_BORDER] = node.InnerText;
             //WIZARDFORM TEXTBOX GENERIC
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/textboxgeneric/forecolor");
-            UI_colors[(int)LIST_COLOR.wftxt_generic_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_TEXTBOX_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/textboxgeneric/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wftxt_generic_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_TEXTBOX_BKG] = node.InnerText;
             //WIZARDFORM COMBOBOX GENERIC
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/comboboxgeneric/forecolor");
-            UI_colors[(int)LIST_COLOR.wfcb_generic_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_COMBOBOX_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/wizardform/comboboxgeneric/bkgcolor");
-            UI_colors[(int)LIST_COLOR.wfcb_generic_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.WF_COMBOBOX_BKG] = node.InnerText;
    
             //MANUAL FORM
             //MANUAL FORM HEADER
             node = wizardLayout.SelectSingleNode(@"/root/form/btmanual/pnlheader/bkgcolor");
-            UI_colors[(int)LIST_COLOR.btmanual_pnlheader_bkgcolot] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTMANUAL_PNLHEADER_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/btmanual/lbltitle/forecolor");
-            UI_colors[(int)LIST_COLOR.btmanual_lbltitle_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTMANUAL_LBLTITLE_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/btmanual/lbltitle/bkgcolor");
-            UI_colors[(int)LIST_COLOR.btmanual_lbltitle_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTMANUAL_LBLTITLE_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/btmanual/panelpadding/bkgcolor");
-            UI_colors[(int)LIST_COLOR.btmanual_paneldockpadding_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTMANUAL_PNLPADDING_BKG] = node.InnerText;
             //MANUAL FORM BUTTON
             node = wizardLayout.SelectSingleNode(@"/root/form/btmanual/button/forecolor");
-            UI_colors[(int)LIST_COLOR.btmanual_btn_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTMANUAL_BUTTON_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/btmanual/button/bkgcolor");
-            UI_colors[(int)LIST_COLOR.btmanual_btn_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTMANUAL_BUTTON_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/btmanual/button/forecolorclick");
-            UI_colors[(int)LIST_COLOR.btmanual_btn_forecolorclick] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTMANUAL_BUTTONCLICK_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/btmanual/button/bkgcolorclick");
-            UI_colors[(int)LIST_COLOR.btmanual_btn_bkgcolorclick] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTMANUAL_BUTTONCLICK_BKG] = node.InnerText;
             //MANUAL FORM LABEL GENERIC
             node = wizardLayout.SelectSingleNode(@"/root/form/btmanual/lblgeneric/forecolor");
-            UI_colors[(int)LIST_COLOR.btmanual_lbl_generic_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTMANUAL_LBLGENERIC_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/btmanual/lblgeneric/bkgcolor");
-            UI_colors[(int)LIST_COLOR.btmanual_lbl_generic_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTMANUAL_LBLGENERIC_BKG] = node.InnerText;
             //MANUAL FORM COMBOBOX GENERIC
             node = wizardLayout.SelectSingleNode(@"/root/form/btmanual/combobox/forecolor");
-            UI_colors[(int)LIST_COLOR.btmanual_combo_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTMANUAL_COMBOBOX_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/btmanual/combobox/bkgcolor");
-            UI_colors[(int)LIST_COLOR.btmanual_combo_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTMANUAL_COMBOBOX_BKG] = node.InnerText;
             //MANUAL FORM PANEL GENERIC
             node = wizardLayout.SelectSingleNode(@"/root/form/btmanual/bkgcolor");
-            UI_colors[(int)LIST_COLOR.btmanual_panel_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTMANUAL_BKG] = node.InnerText;
 
             //MSGBOXEXT------------------------------------------------
             //MSGBOXEXT BUTTON
             node = wizardLayout.SelectSingleNode(@"/root/form/msgboxext/btnext/forecolor");
-            UI_colors[(int)LIST_COLOR.msgboxextbtn_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTNEXT_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/msgboxext/btnext/bkgcolor");
-            UI_colors[(int)LIST_COLOR.msgboxextbtn_bkdcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTNEXT_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/msgboxext/btnext/forecolorclick");
-            UI_colors[(int)LIST_COLOR.msgboxextbtn_forecolorclick] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTNEXTCLICK_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/msgboxext/btnext/bkgcolorclick");
-            UI_colors[(int)LIST_COLOR.msgboxextbtn_bkgcolorclick] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTNEXTCLICK_BKG] = node.InnerText;
             //MSGBOXEXT DOCKPADDING
             node = wizardLayout.SelectSingleNode(@"/root/form/msgboxext/bkgcolor");
-            UI_colors[(int)LIST_COLOR.msgboxextpnlpadding_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.MSGBOXEXT_BKG] = node.InnerText;
             //MSGBOXEXT PANELTOP
             node = wizardLayout.SelectSingleNode(@"/root/form/msgboxext/paneltop/bkgcolor");
-            UI_colors[(int)LIST_COLOR.msgboxextpnltop_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.MSGBOXEXT_PNLTOP_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/msgboxext/paneltop/forecolor");
-            UI_colors[(int)LIST_COLOR.msgboxextpnltop_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.MSGBOXEXT_PNLTOP_FORE] = node.InnerText;
             //MSGBOXEXT PANELBOTTOM
             node = wizardLayout.SelectSingleNode(@"/root/form/msgboxext/panelbottom/bkgcolor");
-            UI_colors[(int)LIST_COLOR.msgboxextpnlbottom_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.MSGBOXEXT_PNLBOTTOM_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/msgboxext/panelbottom/forecolor");
-            UI_colors[(int)LIST_COLOR.msgboxextpnlbottom_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.MSGBOXEXT_PNLBOTTOM_FORE] = node.InnerText;
             //MSGBOXEXT LABELS
             node = wizardLayout.SelectSingleNode(@"/root/form/msgboxext/lblgeneric/bkgcolor");
-            UI_colors[(int)LIST_COLOR.msgboxextlbl_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.MSGBOXEXT_LBLGENERIC_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/msgboxext/lblgeneric/forecolor");
-            UI_colors[(int)LIST_COLOR.msgboxextlbl_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.MSGBOXEXT_LBLGENERIC_FORE] = node.InnerText;
 
 
             //buttonshowall_external
             node = wizardLayout.SelectSingleNode(@"/root/form/buttonshowall/bkgcolor");
-            UI_colors[(int)LIST_COLOR.btnshowall_external_bkgcolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTSHOWALL_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/buttonshowall/forecolor");
-            UI_colors[(int)LIST_COLOR.btnshowall_external_forecolor] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTSHOWALL_FORE] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/buttonshowall/bkgcolorclick");
-            UI_colors[(int)LIST_COLOR.btnshowall_external_bkgcolorclick] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTSHOWALLCLICK_BKG] = node.InnerText;
             node = wizardLayout.SelectSingleNode(@"/root/form/buttonshowall/forecolorclick");
-            UI_colors[(int)LIST_COLOR.btnshowall_external_forecolorclick] = node.InnerText;
+            UI_colors[(int)LIST_COLOR.BTSHOWALLCLICK_FORE] = node.InnerText;
 
         }
 #region INTERFACE
