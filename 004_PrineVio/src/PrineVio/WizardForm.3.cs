@@ -36,6 +36,7 @@ namespace PrineVio
                 XmlNode InstrumentNode = configurationWizardXML.CreateElement("product");
                 configurationWizardXML.SelectSingleNode("//userproducts").AppendChild(InstrumentNode);
                 InstrumentNode.InnerText = test;
+                ((XmlElement)InstrumentNode).SetAttribute("id", test);
             }
             saveCfgWizardXML();
             //-----------------------------------
@@ -335,6 +336,7 @@ namespace PrineVio
                     XmlNode InstrumentNode = configurationWizardXML.CreateElement("product");
                     configurationWizardXML.SelectSingleNode("//userproducts").AppendChild(InstrumentNode);
                     InstrumentNode.InnerText = test;
+                    ((XmlElement)InstrumentNode).SetAttribute("id", test);
                     if (!found_A)
                         found_A = idProdMgr.isAutodiaInstr(test);
                     if (!found_O)

@@ -213,7 +213,6 @@ namespace PrineVio
           {
               header.BackgroundImage = logoHeader;
               header.BackgroundImageLayout = ImageLayout.None;
-              header.RightToLeft = RightToLeft.Yes;
           }
       }
 

@@ -24,7 +24,7 @@ namespace Gui.Wizard
             vPages = new PageCollection(this);
             pnlButtons.Dock = DockStyle.Bottom;
             pnlButtons.Height = 48;
-            foreach (Button button in new[] { btnCancel, btnNext, btnBack })
+            foreach (Button button in new[] { btnBack, btnNext, btnCancel })
             {
                 button.Dock = DockStyle.Right;
                 button.Width = 110;

@@ -1,0 +1,135 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using PrineVio;
+using Xunit;
+
+namespace Suite.Tests
+{
+    [Collection("Display")]
+    public class PrineVioTests : IDisposable
+    {
+        /// <summary>The brand stand-in's test hook: the activation it reports in this process.</summary>
+        [DllImport("libbrandystandin.so")]
+        static extern void StandIn_SetActiveProductType(byte type);
+
+        const byte PLUS = 0x00, UNKNOWN = 0xFF;
+        readonly string brand = Programs.NewBrandRoot();
+
+        public PrineVioTests()
+        {
+            Environment.SetEnvironmentVariable("BRAND_ROOT", brand);
+        }
+
+        public void Dispose()
+        {
+            StandIn_SetActiveProductType(UNKNOWN);
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                form.Dispose();
+        }
+
+        static void Pump()
+        {
+            for (int i = 0; i < 25; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        static WizardForm Start()
+        {
+            WizardForm form = new WizardForm();
+            form.Show();
+            Pump();
+            return form;
+        }
+
+        static string[] Ids(Control panel)
+        {
+            return panel.Controls.OfType<productImg>().Select(t => t.getProductID()).OrderBy(id => id).ToArray();
+        }
+
+        static string CurrentPage(WizardForm form)
+        {
+            return form.wizard1.Pages[form.wizard1.PageIndex].Name;
+        }
+
+        static void Next(WizardForm form)
+        {
+            form.wizard1.btnNext.PerformClick();
+            Pump();
+        }
+
+        [Fact]
+        public void Wizard_ShowsTheActivatedProducts_AndTicksTheChosenOneAtTheNextStart()
+        {
+            StandIn_SetActiveProductType(PLUS);
+            WizardForm form = Start();
+            Assert.Equal("wpWelcome", CurrentPage(form));
+            Assert.True(form.cbxA.Enabled && form.cbxG.Enabled && form.cbxTpms.Enabled);
+
+            Next(form);
+            Assert.Equal("wpCustomer", CurrentPage(form));
+            Next(form);
+            Assert.Equal("wpUSERPROD", CurrentPage(form));
+            // instrument_038 is not released for this activation; the platform tile is there, hidden.
+            Assert.Equal(new[] { "instrument_001", "instrument_005", "instrument_007", "instrument_045" }, Ids(form.flp_productsVisible));
+            Assert.Equal(new[] { "instrument_002", "instrument_006" }, Ids(form.flp_productsUnvisible));
+
+            form.flp_productsVisible.Controls.OfType<ShowOtherButton>().Single().Controls.OfType<Button>().Single().PerformClick();
+            Assert.True(form.flp_productsUnvisible.Visible);
+            Assert.False(form.flp_productsVisible.Visible);
+
+            form.flp_productsVisible.Controls.OfType<productImg>().Single(t => t.getProductID() == "instrument_005").Checked(true);
+            Next(form);
+            Assert.Equal("wpAUTODIAGNOSIS_1", CurrentPage(form));
+            form.Close();
+
+            WizardForm again = Start();
+            Assert.True(again.flp_productsVisible.Controls.OfType<productImg>().Single(t => t.getProductID() == "instrument_005").isChecked());
+            Assert.False(again.flp_productsVisible.Controls.OfType<productImg>().Single(t => t.getProductID() == "instrument_045").isChecked());
+        }
+
+        [Fact]
+        public void WithoutAnActivation_NoFeatureNorProductIsOffered()
+        {
+            WizardForm form = Start();
+            Assert.False(form.cbxA.Enabled || form.cbxM.Enabled || form.cbxG.Enabled);
+            Assert.Equal(new[] { "instrument_001" }, Ids(form.flp_productsVisible));
+            Assert.Empty(Ids(form.flp_productsUnvisible));
+        }
+
+        [Fact]
+        public void BluMode_ListsEveryProduct()
+        {
+            ProcessStartInfo info = new ProcessStartInfo("mono", Path.Combine(Programs.Root, "out", "PrineVio", "PrineVio.exe") + " -blu -debug") { UseShellExecute = false };
+            info.EnvironmentVariables["BRAND_ROOT"] = brand;
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            string log = Path.Combine(brand, "commondata", "Data", "Log", "wizard.log");
+            using (Process wizard = Process.Start(info))
+            {
+                try
+                {
+                    for (int i = 0; i < 300 && !(File.Exists(log) && ReadShared(log).Contains("selectItemQuickMenu")); i++)
+                        Thread.Sleep(100);
+                }
+                finally
+                {
+                    wizard.Kill();
+                }
+            }
+            Assert.Equal(6, ReadShared(log).Split('\n').Count(line => line.Contains("Inserito strumento")));
+        }
+
+        static string ReadShared(string file)
+        {
+            using (StreamReader reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return reader.ReadToEnd();
+        }
+    }
+}
