@@ -128,7 +128,9 @@ namespace Suite.Tests
         public void AMissingArgumentShowsTheFailure()
         {
             var run = Start("-l en-GB -l2 it-IT -v 5");
-            Assert.Equal(0, Programs.Exec("xdotool", "search --sync --name \"checkhelp2 Error\" windowfocus --sync key Return", "/tmp").Code);
+            Assert.Equal(0, Programs.Exec("xdotool", "search --sync --name \"checkhelp2 Error\"", "/tmp").Code);
+            Thread.Sleep(1000);
+            Programs.Exec("xdotool", "search --name \"checkhelp2 Error\" windowfocus key Return", "/tmp");
             Assert.Equal(0, run.Result.Code);
             Assert.False(File.Exists(traceLog));
         }
