@@ -19,6 +19,7 @@ namespace Suite.Tests
 
         const byte PLUS = 0x00, UNKNOWN = 0xFF;
         readonly string brand = Programs.NewBrandRoot();
+        readonly System.Collections.Generic.List<Form> forms = new System.Collections.Generic.List<Form>();
 
         public PrineVioTests()
         {
@@ -28,8 +29,9 @@ namespace Suite.Tests
         public void Dispose()
         {
             StandIn_SetActiveProductType(UNKNOWN);
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+            foreach (Form form in forms)
                 form.Dispose();
+            Pump();
         }
 
         static void Pump()
@@ -41,9 +43,10 @@ namespace Suite.Tests
             }
         }
 
-        static WizardForm Start()
+        WizardForm Start()
         {
             WizardForm form = new WizardForm();
+            forms.Add(form);
             form.Show();
             Pump();
             return form;
