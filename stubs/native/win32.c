@@ -4,7 +4,8 @@
  * RegisterWindowMessage hands out one id per name (the same name, the same id), and posting or
  * sending reaches nobody. The INI functions really read and write INI files ('\' in a path is
  * taken as '/'). ExitWindowsEx never shuts this machine down: it appends the request to the file
- * named by EXITWINDOWS_RECORD (or exitwindows.log in the temp folder).
+ * named by EXITWINDOWS_RECORD (or exitwindows.log in the temp folder), and so does a broadcast of
+ * a registered message (its name). The advapi32 calls grant the shutdown privilege.
  */
 #include <stdint.h>
 #include <stdio.h>
@@ -16,7 +17,7 @@
 static char *message_names[MAX_MESSAGES];
 static int message_count;
 
-unsigned int RegisterWindowMessage(const char *name)
+uintptr_t RegisterWindowMessage(const char *name)
 {
     for (int i = 0; i < message_count; i++)
         if (strcmp(message_names[i], name) == 0)
@@ -27,7 +28,15 @@ unsigned int RegisterWindowMessage(const char *name)
     return 0xC000 + message_count++;
 }
 
-intptr_t PostMessage(intptr_t hwnd, unsigned int msg, intptr_t wparam, intptr_t lparam) { return 1; }
+static void record(const char *text, unsigned int a, unsigned int b);
+
+/* A broadcast (HWND_BROADCAST) of a registered message is recorded with ExitWindowsEx's requests. */
+intptr_t PostMessage(intptr_t hwnd, unsigned int msg, intptr_t wparam, intptr_t lparam)
+{
+    if (hwnd == 0xffff && msg >= 0xC000 && msg < 0xC000 + (unsigned int)message_count)
+        record(message_names[msg - 0xC000], (unsigned int)wparam, (unsigned int)lparam);
+    return 1;
+}
 intptr_t SendMessage(intptr_t hwnd, unsigned int msg, intptr_t wparam, intptr_t lparam) { return 0; }
 int SetWindowPos(intptr_t hwnd, intptr_t after, int x, int y, int cx, int cy, unsigned int flags) { return 1; }
 intptr_t SetForegroundWindow(intptr_t hwnd) { return 1; }
@@ -36,20 +45,25 @@ int DestroyWindow(intptr_t hwnd) { return 1; }
 int ChangeWindowMessageFilter(unsigned int msg, unsigned int flag) { return 1; }
 intptr_t FindWindow(const char *class_name, const char *window_name) { return 0; }
 
-int ExitWindowsEx(unsigned int flags, unsigned int reason)
+static void record(const char *text, unsigned int a, unsigned int b)
 {
-    const char *record = getenv("EXITWINDOWS_RECORD");
+    const char *file = getenv("EXITWINDOWS_RECORD");
     char path[4096];
-    if (!record || !*record) {
+    if (!file || !*file) {
         const char *tmp = getenv("TMPDIR");
         snprintf(path, sizeof path, "%s/exitwindows.log", tmp && *tmp ? tmp : "/tmp");
-        record = path;
+        file = path;
     }
-    FILE *f = fopen(record, "a");
+    FILE *f = fopen(file, "a");
     if (!f)
-        return 0;
-    fprintf(f, "ExitWindowsEx flags=0x%x reason=0x%x\n", flags, reason);
+        return;
+    fprintf(f, "%s 0x%x 0x%x\n", text, a, b);
     fclose(f);
+}
+
+int ExitWindowsEx(unsigned int flags, unsigned int reason)
+{
+    record("ExitWindowsEx", flags, reason);
     return 1;
 }
 
@@ -161,3 +175,11 @@ int64_t WritePrivateProfileString(const char *section, const char *key, const ch
     free(out);
     return 1;
 }
+
+/* advapi32 / kernel32: the shutdown privilege is always granted; the registry value is not kept. */
+intptr_t GetCurrentProcess(void) { return -1; }
+int OpenProcessToken(intptr_t process, int access, intptr_t *token) { *token = 1; return 1; }
+int LookupPrivilegeValue(const char *host, const char *name, int64_t *luid) { *luid = 19; return 1; }
+int AdjustTokenPrivileges(intptr_t token, int disable_all, void *state, int length, void *previous, void *return_length) { return 1; }
+int RegSetValue(int key, const char *sub_key, int type, const char *data, int length) { return 0; }
+intptr_t FindWindowEx(intptr_t parent, intptr_t child_after, const char *class_name, intptr_t window_name) { return 0; }

@@ -58,10 +58,7 @@ namespace SetupLauncher
 				// 0, the double division yields NaN or infinity rather than throwing.
 				double d = (((double)current_progress/(double)nfiletocopy)*100);
 				lbl_progress.Text = Convert.ToString(Math.Round(d,3)) + "%";
-				// The bar steps only when the formatted percentage contains a "."; a whole value
-				// such as 50 leaves it where it is.
-				if (lbl_progress.Text.IndexOf(".") > 0)
-				{
+				// The bar steps once for every file copied.
 					if (progressBar1.Value == progressBar1.Maximum)
 					{
 						lbl_filename.Text= "...";
@@ -70,7 +67,6 @@ namespace SetupLauncher
 					{
 						progressBar1.PerformStep();
 					}
-				}
 				
 			}
 			catch(Exception ex)

@@ -1,4 +1,5 @@
 using System;
+using PrineVio.Tools;
 using System.IO;
 using System.Drawing;
 using System.Threading;

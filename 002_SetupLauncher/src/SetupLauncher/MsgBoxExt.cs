@@ -1,4 +1,6 @@
 using System;
+using Gui.Wizard;
+using PrineVio.Tools;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;

@@ -33,9 +33,9 @@ namespace SetupLauncher
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.label_name.Font = new System.Drawing.Font("Verdana", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label_name.Location = new System.Drawing.Point(41, 14);
+            this.label_name.Location = new System.Drawing.Point(41, 10);
             this.label_name.Name = "label_name";
-            this.label_name.Size = new System.Drawing.Size(503, 14);
+            this.label_name.Size = new System.Drawing.Size(503, 18);
             this.label_name.TabIndex = 0;
             this.label_name.Text = "Application Name";
             this.label_name.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;

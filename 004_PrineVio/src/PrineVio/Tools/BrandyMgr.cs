@@ -15,6 +15,12 @@ namespace PrineVio.Tools
     /// </summary>
     public class BrandyMgr : AbstractBrandyMgr
     {
+        /// <summary>The program's one brand manager (Brandy.Instance), for the callers that name BrandyMgr.</summary>
+        public static AbstractBrandyMgr Instance()
+        {
+            return Brandy.Instance();
+        }
+
         #region Public Methods
 
         /// <summary>

@@ -1,0 +1,104 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using SetupLauncher;
+using Xunit;
+
+namespace Suite.Tests
+{
+    [Collection("Display")]
+    public class SetupLauncherTests : IDisposable
+    {
+        readonly string brand = Programs.NewBrandRoot();
+
+        public SetupLauncherTests()
+        {
+            Environment.SetEnvironmentVariable("BRAND_ROOT", brand);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("BRAND_ROOT", null);
+        }
+
+        static Process Start(string args, string brandRoot, string record)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("mono", Path.Combine(Programs.Root, "out", "SetupLauncher", "SetupLauncher.exe") + " " + args) { UseShellExecute = false };
+            info.EnvironmentVariables["BRAND_ROOT"] = brandRoot;
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            info.EnvironmentVariables["EXITWINDOWS_RECORD"] = record;
+            info.EnvironmentVariables["PATH"] = Path.Combine(Programs.Root, "stubs", "hasp") + ":" + Environment.GetEnvironmentVariable("PATH");
+            return Process.Start(info);
+        }
+
+        [Fact]
+        public void Launcher_RunsEachSetup_CopiesItsSourceFirst_AndTellsAFailure()
+        {
+            string setups = Path.Combine(brand, "install", "Conf", "setuplauncher", "setups");
+            string boxes = "";
+            using (MainForm form = new MainForm())
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                // Answers the launcher's message box, noting its text.
+                closer.Tick += delegate
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f is MsgBoxExt).ToArray())
+                    {
+                        boxes += string.Join(" ", box.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>().Concat(new[] { c })).Select(c => c.Text));
+                        box.Close();
+                    }
+                };
+                closer.Start();
+                form.Show();
+                SetupItem[] rows = form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<SetupItem>().ToArray();
+                Assert.Equal(new[] { "Diagnosis software", "Manuals update", "Drivers" }, rows.Select(r => r.text));
+
+                foreach (SetupItem row in rows)
+                    row.Controls.OfType<Button>().Single().PerformClick();
+
+                Assert.True(rows[0].Installed);
+                Assert.Equal("/quiet", File.ReadAllText(Path.Combine(setups, "diagnosis", "setup.log")).Split(' ').Last().Trim());
+                Assert.True(rows[1].Installed);
+                Assert.Equal("manual\n", File.ReadAllText(Path.Combine(setups, "manuals", "manual.pdf")));
+                Assert.False(rows[2].Installed);
+                Assert.Contains("Drivers", boxes);
+            }
+        }
+
+        [Fact]
+        public void ShutdownMode_BroadcastsAndRecordsTheShutdownRequest()
+        {
+            string record = Path.Combine(Programs.NewFolder(), "shutdown.log");
+            using (Process launcher = Start("-shutdown:1033", brand, record))
+            {
+                Assert.True(launcher.WaitForExit(60000));
+                Assert.Equal(0, launcher.ExitCode);
+            }
+            string[] lines = File.ReadAllLines(record);
+            Assert.Equal("§SHUTDOWN_AX3§ 0x0 0x0", lines[0]);
+            Assert.Equal("ExitWindowsEx 0x5 0x0", lines[1]);
+        }
+
+        [Fact]
+        public void HaspMode_InstallsTheDriver_ThenGivesUpWithoutAKey()
+        {
+            string tools = Path.Combine(Programs.Root, "out", "SetupLauncher");
+            File.Delete(Path.Combine(tools, "haspdinst.log"));
+            using (Process launcher = Start("-hasp:1033:8.0.0.0", brand, Path.Combine(Programs.NewFolder(), "record.log")))
+            {
+                // The antivirus warning, then a key prompt for each try.
+                for (int i = 0; i < 12 && !launcher.HasExited; i++)
+                {
+                    Programs.Exec("xdotool", "search --name \"Data extraction\" windowfocus key Return", "/tmp");
+                    launcher.WaitForExit(3000);
+                }
+                Assert.True(launcher.WaitForExit(30000));
+                Assert.Equal(255, launcher.ExitCode);
+            }
+            Assert.Equal(new[] { "-fremove -nomsg", "-install -nomsg" }, File.ReadAllLines(Path.Combine(tools, "haspdinst.log")));
+        }
+    }
+}
