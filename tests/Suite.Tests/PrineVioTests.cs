@@ -98,6 +98,64 @@ namespace Suite.Tests
             Assert.False(again.flp_productsVisible.Controls.OfType<productImg>().Single(t => t.getProductID() == "instrument_045").isChecked());
         }
 
+        static string Read(string file, string xpath)
+        {
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.Load(file);
+            System.Xml.XmlNode node = doc.SelectSingleNode(xpath);
+            return node == null ? null : node.InnerText;
+        }
+
+        [Fact]
+        public void CustomerData_IsSavedOnNext_AndComesBackAtTheNextStart()
+        {
+            string commonConfig = Path.Combine(brand, "commondata", "CAR", "Conf", "commonconfig.xml");
+            string commonCommon = Path.Combine(brand, "commondata", "COMMON", "Conf", "commonconfig.xml");
+            string wizardConfig = Path.Combine(brand, "commondata", "CAR", "Conf", "confwizard.xml");
+            WizardForm form = Start();
+            Next(form);
+            TextBox[] boxes = { form.textBox1, form.textBox2, form.textBox3, form.textBox4, form.textBox5, form.textBox6, form.textBox8, form.textBox9, form.textBox10, form.textBox11 };
+            for (int i = 0; i < boxes.Length; i++)
+                boxes[i].Text = "value" + i;
+            form.cbxStati.SelectedItem = "Italy";
+            // The operator dialog: a name typed and confirmed.
+            using (System.Windows.Forms.Timer typer = new System.Windows.Forms.Timer { Interval = 300 })
+            {
+                typer.Tick += delegate
+                {
+                    foreach (InsertOperatorForm dialog in Application.OpenForms.OfType<InsertOperatorForm>().ToArray())
+                    {
+                        dialog.Controls.OfType<TextBox>().Single().Text = "Mario";
+                        dialog.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Button>()).Single(b => b.Name == "btOk").PerformClick();
+                    }
+                };
+                typer.Start();
+                form.btAddOperatore.PerformClick();
+            }
+            form.cbxOperatore.Text = "Mario";
+            Next(form);
+
+            Assert.Equal("value0", Read(commonConfig, "//customerInfo/ragioneSociale"));
+            Assert.Equal("value9", Read(wizardConfig, "//customerInfo/email"));
+            Assert.Equal("value6", Read(commonCommon, "//customerInfo/telefono"));
+            Assert.Equal("Mario", Read(commonConfig, "//users/user[@selected='true']"));
+            Assert.Equal("Italy", Read(wizardConfig, "//customerInfo/stato"));
+            Assert.Equal("IT", Read(wizardConfig, "//customerInfo/stato/@code"));
+            Assert.Equal("IT", Read(commonCommon, "//customerInfo/stato/@code"));
+            form.Close();
+
+            WizardForm again = Start();
+            Assert.Equal("value4", again.textBox5.Text);
+            Assert.Equal("Italy", again.cbxStati.SelectedItem);
+            Assert.Equal("Mario", again.cbxOperatore.Text);
+
+            // A deleted operator is gone from the saved list.
+            Next(again);
+            again.bt_deleteOperatore.PerformClick();
+            Next(again);
+            Assert.Null(Read(commonConfig, "//users/user"));
+        }
+
         [Fact]
         public void WithoutAnActivation_NoFeatureNorProductIsOffered()
         {

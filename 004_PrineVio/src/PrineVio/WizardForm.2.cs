@@ -102,7 +102,7 @@ namespace PrineVio
 						{
 							string s = cbxStati.SelectedItem.ToString().Trim();
 							configurationWizardXML.SelectSingleNode("//customerInfo/stato").InnerText = s;
-							commonConfigXML.SelectSingleNode("//customerInfo//stato").Attributes["code"].InnerText = getStateCode_new(s);
+							configurationWizardXML.SelectSingleNode("//customerInfo//stato").Attributes["code"].InnerText = getStateCode_new(s);
 						}
 					
 						configurationWizardXML.SelectSingleNode("//customerInfo/telefono").InnerText = textBox8.Text.Trim();
@@ -127,7 +127,7 @@ namespace PrineVio
 							{
 								string s = cbxStati.SelectedItem.ToString().Trim();
 								commonConfigXML_common.SelectSingleNode("//customerInfo/stato").InnerText = s;
-								commonConfigXML.SelectSingleNode("//customerInfo//stato").Attributes["code"].InnerText = getStateCode_new(s);
+								commonConfigXML_common.SelectSingleNode("//customerInfo//stato").Attributes["code"].InnerText = getStateCode_new(s);
 							}
 					
 							commonConfigXML_common.SelectSingleNode("//customerInfo/telefono").InnerText = textBox8.Text.Trim();

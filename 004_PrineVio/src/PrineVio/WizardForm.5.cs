@@ -356,6 +356,13 @@ namespace PrineVio
 
       #endregion
 
+      /// <summary>Leaving the customer page forward saves what it holds.</summary>
+      private void wpCustomer_CloseFromNext(object sender, PageEventArgs e)
+      {
+          Log.writeLog("wpCustomer_CloseFromNext");
+          saveCustomerInfo();
+      }
+
       #region quick menu and selections
 
       /// <summary>The quick menu starts closed: no category ticked, the boxes and the delete button hidden.</summary>

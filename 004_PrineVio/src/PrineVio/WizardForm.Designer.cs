@@ -1143,6 +1143,7 @@ namespace PrineVio
       this.Load += new System.EventHandler(this.WizardForm_Load);
       this.Closed += new System.EventHandler(this.WizardForm_Closed);
       this.Activated += new System.EventHandler(this.WizardForm_Activated);
+      this.wpCustomer.CloseFromNext += new Gui.Wizard.PageEventHandler(this.wpCustomer_CloseFromNext);
       this.wpUSERPROD.CloseFromBack += new Gui.Wizard.PageEventHandler(this.wpUSERPROD_CloseFromBack);
       this.wpUSERPROD.CloseFromNext += new Gui.Wizard.PageEventHandler(this.wpUSERPROD_CloseFromNext);
       this.wpUSERPROD.Leave += new System.EventHandler(this.wpUSERPROD_Leave);
