@@ -1,7 +1,9 @@
 // Stand-in for System.Management (WMI), which Mono does not implement: only the members 002's
-// SetupLauncher calls, answering its queries from this machine. Win32_PnPEntity lists the USB
-// devices of /sys/bus/usb/devices (DeviceID USB\VID_xxxx&PID_yyyy\<device>, Manufacturer);
-// Win32_SystemDriver lists the loaded kernel modules of /proc/modules (Name, State Running).
+// SetupLauncher and 004's drive browser call, answering their queries from this machine.
+// Win32_PnPEntity lists the USB devices of /sys/bus/usb/devices (DeviceID
+// USB\VID_xxxx&PID_yyyy\<device>, Manufacturer); Win32_SystemDriver the loaded kernel modules of
+// /proc/modules (Name, State Running); Win32_LogicalDisk the mounted file systems of /proc/mounts
+// (Name: the mount point, DriveType 3 fixed, 4 network, 5 CD).
 // WHERE takes Name = 'x' style conditions joined by AND / OR, with parentheses. Methods are
 // invoked on an instance that exists and answer 0; a missing instance throws ManagementException.
 using System.Collections;
@@ -90,7 +92,7 @@ namespace System.Management
 
         public ManagementObjectCollection Get()
         {
-            Match match = Regex.Match(_query, @"^\s*SELECT\s+.+?\s+FROM\s+(\w+)(?:\s+WHERE\s+(.+))?$", RegexOptions.IgnoreCase);
+            Match match = Regex.Match(_query.Trim(), @"^\s*SELECT\s+.+?\s+FROM\s+(\w+)(?:\s+WHERE\s+(.+))?$", RegexOptions.IgnoreCase);
             if (!match.Success)
                 throw new ManagementException("Invalid query: " + _query);
             string where = match.Groups[2].Value;
@@ -115,6 +117,20 @@ namespace System.Management
                             { "DeviceID", "USB\\VID_" + Read(Path.Combine(device, "idVendor")).ToUpper() + "&PID_" + Read(Path.Combine(device, "idProduct")).ToUpper() + "\\" + Path.GetFileName(device) },
                             { "Manufacturer", Read(Path.Combine(device, "manufacturer")) },
                         };
+            if (className.Equals("Win32_LogicalDisk", StringComparison.OrdinalIgnoreCase) && File.Exists("/proc/mounts"))
+                foreach (string line in File.ReadAllLines("/proc/mounts"))
+                {
+                    string[] mount = line.Split(' ');
+                    if (!mount[0].StartsWith("/") && mount[2] != "overlay" && mount[2] != "nfs" && mount[2] != "cifs")
+                        continue;
+                    int driveType = mount[2] == "nfs" || mount[2] == "cifs" ? 4 : mount[2] == "iso9660" || mount[2] == "udf" ? 5 : 3;
+                    yield return new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
+                    {
+                        { "Name", mount[1].Replace("\\040", " ") },
+                        { "DeviceID", mount[1].Replace("\\040", " ") },
+                        { "DriveType", (uint)driveType },
+                    };
+                }
             if (className.Equals("Win32_SystemDriver", StringComparison.OrdinalIgnoreCase) && File.Exists("/proc/modules"))
                 foreach (string line in File.ReadAllLines("/proc/modules"))
                     yield return new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)

@@ -36,9 +36,8 @@ namespace PrineVio.Controls
 		{
 			InitializeComponent();
 			_parent = parent;
-			PopulateDriveList();
-
             _res = new ResourceManager("PrineVio.Wizard", System.Reflection.Assembly.GetExecutingAssembly());
+			PopulateDriveList();
 
             SystemEvents.DisplaySettingsChanged += new EventHandler(displaySettingsChanged);
             buttonOK.Text = _parent._resourcemgr.GetString("IDS_BTN_OK");
