@@ -310,7 +310,7 @@ namespace PrineVio
           return Countries().TryGetValue(country.Trim(), out code) ? code : "";
       }
 
-      static string Text(XmlDocument doc, string xpath)
+      static string NodeText(XmlDocument doc, string xpath)
       {
           XmlNode node = doc.SelectSingleNode(xpath);
           return node == null ? "" : node.InnerText;
@@ -326,12 +326,12 @@ namespace PrineVio
           string[] fields = { "ragioneSociale", "indirizzo", "civico", "cap", "citta", "provincia", "telefono", "cellulare", "fax", "email" };
           TextBox[] boxes = { textBox1, textBox2, textBox3, textBox4, textBox5, textBox6, textBox8, textBox9, textBox10, textBox11 };
           for (int i = 0; i < fields.Length; i++)
-              boxes[i].Text = Text(configurationWizardXML, "//customerInfo/" + fields[i]);
+              boxes[i].Text = NodeText(configurationWizardXML, "//customerInfo/" + fields[i]);
 
           cbxStati.Items.Clear();
           foreach (string country in Countries().Keys)
               cbxStati.Items.Add(country);
-          string state = Text(configurationWizardXML, "//customerInfo/stato").Trim();
+          string state = NodeText(configurationWizardXML, "//customerInfo/stato").Trim();
           if (cbxStati.Items.Contains(state))
               cbxStati.SelectedItem = state;
 
