@@ -287,10 +287,14 @@ namespace PrineVio
 
       #region customer data
 
-      /// <summary>Every country that a culture names, by its display name, sorted.</summary>
+      static SortedDictionary<string, string> countries;
+
+      /// <summary>Every country that a culture names, by its display name, sorted; built once.</summary>
       static SortedDictionary<string, string> Countries()
       {
-          SortedDictionary<string, string> countries = new SortedDictionary<string, string>(StringComparer.CurrentCulture);
+          if (countries != null)
+              return countries;
+          countries = new SortedDictionary<string, string>(StringComparer.CurrentCulture);
           foreach (CultureInfo culture in CultureInfo.GetCultures(CultureTypes.SpecificCultures))
           {
               try

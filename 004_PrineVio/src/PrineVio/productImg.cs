@@ -16,16 +16,12 @@ namespace PrineVio
         readonly PictureBox pictureBox1 = new PictureBox();
         readonly string productID;
         readonly bool radio;
-        readonly WizardForm parentForm;
-        readonly bool homeTile;
 
         public productImg(string id, Image img, string text, bool isRadio, WizardForm parent, bool disabled, bool selected, bool home)
         {
             productID = id;
             ctrltext = text;
             radio = isRadio;
-            parentForm = parent;
-            homeTile = home;
             Size = new Size(150, 90);
             Margin = new Padding(4);
             pictureBox1.Image = img;
