@@ -156,6 +156,80 @@ namespace Suite.Tests
             Assert.Null(Read(commonConfig, "//users/user"));
         }
 
+        static System.Collections.Generic.IEnumerable<T> All<T>(Control parent) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child is T)
+                    yield return (T)child;
+                foreach (T inner in All<T>(child))
+                    yield return inner;
+            }
+        }
+
+        /// <summary>Clicks the button; a dialog of type T that it opens is handled by answer.</summary>
+        static void ClickAnswering<T>(Button button, Action<T> answer) where T : Form
+        {
+            Exception failure = null;
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (T dialog in Application.OpenForms.OfType<T>().ToArray())
+                    {
+                        timer.Stop();
+                        try { answer(dialog); }
+                        catch (Exception e) { failure = e; dialog.Close(); }
+                    }
+                };
+                timer.Start();
+                button.PerformClick();
+            }
+            Pump();
+            if (failure != null)
+                throw failure;
+        }
+
+        static void Raise(Control control, string method)
+        {
+            typeof(Control).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        [Fact]
+        public void Logo_PickedInTheExplorer_IsSavedShrunk_Previewed_AndRemovedByReset()
+        {
+            string folder = Programs.NewFolder();
+            using (System.Drawing.Bitmap big = new System.Drawing.Bitmap(600, 300))
+                big.Save(Path.Combine(folder, "logo.png"), System.Drawing.Imaging.ImageFormat.Png);
+            string saved = Path.Combine(brand, "commondata", "Data", "clientmanager", "orderimages", "Bottom.png");
+            WizardForm form = Start();
+            Next(form);
+
+            ClickAnswering<PrineVio.Controls.ExplorerForm>(form.bt_sfoglia_logo, explorer =>
+            {
+                TreeView tree = All<TreeView>(explorer).Single();
+                TreeNode node = tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "/");
+                tree.SelectedNode = node;
+                foreach (string part in folder.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+                    tree.SelectedNode = node = node.Nodes.Cast<TreeNode>().Single(n => n.Text == part);
+                All<ListBox>(explorer).Single().SelectedItem = "logo.png";
+                All<Button>(explorer).Single(b => b.Name == "buttonOK").PerformClick();
+            });
+            using (System.Drawing.Image logo = System.Drawing.Image.FromFile(saved))
+                Assert.Equal(new System.Drawing.Size(150, 75), logo.Size);
+            Assert.True(form.bt_preview.Visible && form.bt_resetLogo.Visible);
+
+            Raise(form.bt_preview, "OnMouseHover");
+            Assert.True(form.panelPreview.Visible);
+            Assert.NotNull(form.pictureBoxPreview.Image);
+            Raise(form.bt_preview, "OnMouseLeave");
+            Assert.False(form.panelPreview.Visible);
+
+            ClickAnswering<Gui.Wizard.MyMsgBox>(form.bt_resetLogo, box => All<Button>(box).Single(b => b.Name == "btYes").PerformClick());
+            Assert.False(File.Exists(saved));
+            Assert.False(form.bt_preview.Visible || form.bt_resetLogo.Visible);
+        }
+
         [Fact]
         public void WithoutAnActivation_NoFeatureNorProductIsOffered()
         {

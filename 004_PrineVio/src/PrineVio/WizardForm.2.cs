@@ -232,7 +232,8 @@ namespace PrineVio
 		{
 			try
 			{
-				DirectoryInfo dirBase=new DirectoryInfo(Path.Combine(Brandy.Instance().GetBrandPath(AbstractBrandyMgr.CSIDL_BRAND.CSIDL_BRAND_COMMONDATADIR_DATA),"clientmanager\\orderimages"));
+				// Joined by Path.Combine: Mono's libgdiplus opens only '/'-separated paths.
+				DirectoryInfo dirBase=new DirectoryInfo(Path.Combine(Brandy.Instance().GetBrandPath(AbstractBrandyMgr.CSIDL_BRAND.CSIDL_BRAND_COMMONDATADIR_DATA),"clientmanager","orderimages"));
 				FileInfo[] fileList;
 				string SelectedImageFile;			
 				

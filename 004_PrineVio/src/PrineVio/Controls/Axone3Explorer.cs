@@ -410,13 +410,14 @@ namespace PrineVio.Controls
 
 		
 		/// <summary>
-		/// Returns the text after the last backslash. For example, "C:\Users\Foo" gives "Foo". A
-		/// path ending in a backslash gives an empty string.
+		/// Returns the text after the last backslash (or slash, the separator Mono's GetDirectories
+		/// gives on Linux). For example, "C:\Users\Foo" gives "Foo". A path ending in a backslash
+		/// gives an empty string.
 		/// </summary>
 		protected string GetDirName(string stringPath)
 		{
 			string dir =stringPath;
-			string[] s= dir.Split("\\".ToCharArray());
+			string[] s= dir.Split("\\/".ToCharArray());
 			int d=s.Length;
 			return  s[d-1];
 		}
@@ -480,8 +481,16 @@ namespace PrineVio.Controls
 		{
 			string result="";
 			result = stringPath.Replace("My Computer\\","");
-			return result;
+			return ToLocalPath(result);
 			
+		}
+		/// <summary>
+		/// No-op on Windows. On Mono under Linux: '/' separators (libgdiplus opens files natively),
+		/// and no "//" from the root drive "/" joined to a folder, which MONO_IOMAP does not find.
+		/// </summary>
+		static string ToLocalPath(string path)
+		{
+			return Path.DirectorySeparatorChar == '\\' ? path : path.Replace('\\', '/').Replace("//", "/");
 		}
 		/// <summary>
 		/// Builds a file system path by joining node texts from the root down and then dropping the
@@ -505,6 +514,7 @@ namespace PrineVio.Controls
 			// A bare drive node such as "C:" becomes "C:\", because "C:" alone names the current
 			// directory on that drive, not its root.
 			if (full_path.EndsWith(":")) full_path += "\\";
+			full_path = ToLocalPath(full_path);
 
 			// Return the full path to the node (allowing navigation up node hierarchy)
 			return full_path;
@@ -661,8 +671,9 @@ namespace PrineVio.Controls
 		{
 			string pathToOrderImg = "";
 			try {
-                // Logos live in the brand's common data folder under clientmanager\orderimages.
-                return Path.Combine(Brandy.Instance().GetBrandPath(AbstractBrandyMgr.CSIDL_BRAND.CSIDL_BRAND_COMMONDATADIR_DATA), @"clientmanager\orderimages");
+                // Logos live in the brand's common data folder under clientmanager\orderimages
+                // (joined by Path.Combine: Mono's libgdiplus saves only to '/'-separated paths).
+                return Path.Combine(Brandy.Instance().GetBrandPath(AbstractBrandyMgr.CSIDL_BRAND.CSIDL_BRAND_COMMONDATADIR_DATA), "clientmanager", "orderimages");
 			} 
 			catch(Exception exc) 
 			{
