@@ -82,7 +82,7 @@ namespace Suite.Tests
             Assert.Equal("wpUSERPROD", CurrentPage(form));
             // instrument_038 is not released for this activation; the platform tile is there, hidden.
             Assert.Equal(new[] { "instrument_001", "instrument_005", "instrument_007", "instrument_045" }, Ids(form.flp_productsVisible));
-            Assert.Equal(new[] { "instrument_002", "instrument_006" }, Ids(form.flp_productsUnvisible));
+            Assert.Equal(new[] { "instrument_002", "instrument_006", "instrument_067" }, Ids(form.flp_productsUnvisible));
 
             form.flp_productsVisible.Controls.OfType<ShowOtherButton>().Single().Controls.OfType<Button>().Single().PerformClick();
             Assert.True(form.flp_productsUnvisible.Visible);
@@ -230,6 +230,75 @@ namespace Suite.Tests
             Assert.False(form.bt_preview.Visible || form.bt_resetLogo.Visible);
         }
 
+        static productImg Tile(Gui.Wizard.WizardPageLayouted page, string id)
+        {
+            return page._flowPanel.Controls.OfType<productImg>().Single(t => t.getProductID() == id);
+        }
+
+        static void Step(WizardForm form, Gui.Wizard.WizardPageLayouted page, string id, string nextPage)
+        {
+            Tile(page, id).Checked(true);
+            Next(form);
+            Assert.Equal(nextPage, CurrentPage(form));
+        }
+
+        [Fact]
+        public void Categories_AutodiagnosisMeasuresAndTpms_WalkToFine_AndWriteTheirConfiguration()
+        {
+            StandIn_SetActiveProductType(PLUS);
+            string conf = Path.Combine(brand, "commondata", "Conf");
+            string wizardConfig = Path.Combine(brand, "commondata", "CAR", "Conf", "confwizard.xml");
+            string port = System.IO.Ports.SerialPort.GetPortNames().First();
+            WizardForm form = Start();
+            form.cbxA.Checked = form.cbxM.Checked = form.cbxTpms.Checked = true;
+            Next(form);
+            Next(form);
+            foreach (productImg product in form.flp_productsVisible.Controls.OfType<productImg>().Concat(form.flp_productsUnvisible.Controls.OfType<productImg>()))
+                if (product.getProductID() == "instrument_005" || product.getProductID() == "instrument_045" || product.getProductID() == "instrument_067")
+                    product.Checked(true);
+            Next(form);
+            Assert.Equal("wpAUTODIAGNOSIS_1", CurrentPage(form));
+
+            // Autodiagnosis: modules skipped, the serial link, then its port on the COM page.
+            Step(form, form.wpAUTODIAGNOSIS_1, "instrument_005", "wpAUTODIAGNOSIS_3");
+            Step(form, form.wpAUTODIAGNOSIS_3, "instrument_034", "wpCOM");
+            Assert.Equal(port, form.comboBoxCOM.Text);
+            Next(form);
+            Assert.Equal("wpEND", CurrentPage(form));
+            Next(form);
+
+            // Measures, with a step back that keeps the chosen instrument.
+            Step(form, form.wpMISURE1, "instrument_045", "wpMISURE3");
+            form.wizard1.btnBack.PerformClick();
+            Pump();
+            Assert.Equal("wpMISURE1", CurrentPage(form));
+            Assert.True(Tile(form.wpMISURE1, "instrument_045").isChecked());
+            Next(form);
+            Step(form, form.wpMISURE3, "instrument_034", "wpCOM");
+            Next(form);
+            Next(form);
+
+            // TPMS over Bluetooth: no COM page, END leads to Fine.
+            Step(form, form.wpTpms1, "instrument_067", "wpTpms2");
+            Step(form, form.wpTpms2, "instrument_033", "wpTpms3");
+            Step(form, form.wpTpms3, "instrument_033", "wpEND");
+            Next(form);
+            Assert.Equal("wpFine", CurrentPage(form));
+            Next(form);
+
+            Assert.Equal("instrument_005", Read(wizardConfig, "//autodiagnosis/product/@id"));
+            Assert.Equal(port, Read(wizardConfig, "//autodiagnosis/comType/@com"));
+            Assert.Equal("instrument_045", Read(wizardConfig, "//measures/product/@id"));
+            Assert.Equal("instrument_032", Read(wizardConfig, "//measures/modules/module[2]/@id"));
+            Assert.Equal(port, Read(wizardConfig, "//measures/comType/@com"));
+            Assert.Equal("instrument_067", Read(wizardConfig, "//tpms/product/@id"));
+            Assert.Equal("instrument_033", Read(wizardConfig, "//tpms/comType/@id"));
+            string oscillo = File.ReadAllText(Path.Combine(conf, "oscillo.ini"));
+            Assert.Contains("[Autodiagnosi]\nCommID=" + port + "\ntype=1", oscillo);
+            Assert.Contains("[Comunicazione]\nCommID=" + port + "\nScheda Acquisizione=3\nConfig=0", oscillo);
+            Assert.Contains("devcom=RS232U.dll", File.ReadAllText(Path.Combine(conf, "misure.ini")));
+        }
+
         [Fact]
         public void WithoutAnActivation_NoFeatureNorProductIsOffered()
         {
@@ -258,7 +327,7 @@ namespace Suite.Tests
                     wizard.Kill();
                 }
             }
-            Assert.Equal(6, ReadShared(log).Split('\n').Count(line => line.Contains("Inserito strumento")));
+            Assert.Equal(7, ReadShared(log).Split('\n').Count(line => line.Contains("Inserito strumento")));
         }
 
         static string ReadShared(string file)

@@ -88,7 +88,7 @@ namespace PrineVio
 			{
 				selectedInstrument="instrument_011";
 			}
-			ricercaCom="//products/product[@id=\""+selectedInstrument+"\"]/battery/modules/module[@com=\"YES\"]";
+			ricercaCom="//products/product[@id=\""+selectedInstrument+"\"]/"+(isBatt ? "battery" : "tnet")+"/modules/module[@com=\"YES\"]";
 			if (isBatt)
 			{
 				panel=parent.wpBATT3;

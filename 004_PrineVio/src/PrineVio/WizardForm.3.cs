@@ -544,7 +544,7 @@ namespace PrineVio
                     string subtitle = _resourcemgr.GetString("wpAutodia1_Label_Titolo");
                     string texthead = _resourcemgr.GetString("wpInizio_Label_nome_AUTODIA");
 
-                    setWpEND(title, subtitle, texthead, afterAutodiaPage.Name, wpAUTODIAGNOSIS_3, afterAutodiaPage);
+                    setWpEND(title, subtitle, texthead, afterAutodiaPage.FrendlyName, wpAUTODIAGNOSIS_3, afterAutodiaPage);
                     if (autosearch > 0)
                     {
                         // Matched after lowercasing in the UI culture. For these instruments the

@@ -87,9 +87,9 @@ namespace PrineVio
 						for (int i = 0; i < devList.Count; i++) 
 						{
 							deviceConnection td = (deviceConnection)devList[i];
-							// On platform instrument_009, entries whose string form is COM3 or
+							// On platform instrument_009, entries whose port is COM3 or
 							// COM4 are not offered. On other platforms every port found is listed.
-							if(instrumentPlatform.ToLower(System.Threading.Thread.CurrentThread.CurrentUICulture) == "instrument_009" && devList[i].ToString() != "COM3" && devList[i].ToString() != "COM4")
+							if(instrumentPlatform.ToLower(System.Threading.Thread.CurrentThread.CurrentUICulture) == "instrument_009" && td.i_com != "COM3" && td.i_com != "COM4")
 								comboBoxCOM.Items.Add(td.i_com);
 							else if( instrumentPlatform.ToLower(System.Threading.Thread.CurrentThread.CurrentUICulture) != "instrument_009" )
                                 comboBoxCOM.Items.Add(td.i_com);
@@ -555,7 +555,8 @@ namespace PrineVio
 		
 		private void wpFine_Leave(object sender, System.EventArgs e)
 		{
-			if(this.wizard1.btnNext.Text == this._resourcemgr.GetString("wizardBTN_next"))
+			// Leaving Fine (Back) puts Next back in place of the End that wpFine_Enter showed.
+			if(this.wizard1.btnNext.Text == this._resourcemgr.GetString("wizardBTN_End"))
 				setBtn(_resourcemgr.GetString("wizardBTN_back"),_resourcemgr.GetString("wizardBTN_next"),_resourcemgr.GetString("wizardBTN_cancel"));
 			wizard1.setfocusNEXT();
 		}
