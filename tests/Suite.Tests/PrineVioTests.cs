@@ -300,6 +300,76 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void QuickMenu_DeletesExactlyTheTickedCategories_AfterYes()
+        {
+            StandIn_SetActiveProductType(PLUS);
+            string wizardConfig = Path.Combine(brand, "commondata", "CAR", "Conf", "confwizard.xml");
+            System.Xml.XmlDocument saved = new System.Xml.XmlDocument();
+            saved.Load(wizardConfig);
+            foreach (string section in new[] { "autodiagnosis", "measures", "tpms" })
+                ((System.Xml.XmlElement)saved.SelectSingleNode("//" + section + "/product")).SetAttribute("id", "instrument_045");
+            saved.Save(wizardConfig);
+            WizardForm form = Start();
+
+            form.btn_attivaquickmenu.PerformClick();
+            Assert.True(form.cbxA.Visible && form.cbxTpms.Visible);
+            Assert.False(form.btn_cancellaConfigurazioni.Visible);
+            form.cbxA.Checked = form.cbxM.Checked = true;
+            Assert.True(form.btn_cancellaConfigurazioni.Visible);
+            ClickAnswering<Gui.Wizard.MyMsgBox>(form.btn_cancellaConfigurazioni, box => All<Button>(box).Single(b => b.Name == "btYes").PerformClick());
+
+            Assert.Equal("", Read(wizardConfig, "//autodiagnosis/product/@id"));
+            Assert.Equal("", Read(wizardConfig, "//measures/product/@id"));
+            Assert.Equal("instrument_045", Read(wizardConfig, "//tpms/product/@id"));
+        }
+
+        /// <summary>The visible X windows (Mono gives every control one) of that size, top row first, left to right.</summary>
+        static int[][] WindowsOfSize(int width, int height)
+        {
+            string output = Programs.Exec("sh", "-c \"for w in $(xdotool search --onlyvisible --name ''); do xdotool getwindowgeometry --shell $w | tr '\\n' ' '; echo; done\"", "/tmp").Output;
+            return output.Split('\n')
+                .Select(line => line.Split(' ').Where(pair => pair.Contains("=")).ToDictionary(pair => pair.Split('=')[0], pair => pair.Split('=')[1]))
+                .Where(w => w.ContainsKey("WIDTH") && w["WIDTH"] == width.ToString() && w["HEIGHT"] == height.ToString())
+                .Select(w => new[] { int.Parse(w["X"]), int.Parse(w["Y"]) })
+                .OrderBy(w => w[1]).ThenBy(w => w[0]).ToArray();
+        }
+
+        [Fact]
+        public void ReportButton_CopiesTheConfigurationToTemp_AndRunsTheReportBrowser()
+        {
+            string record = Path.Combine(brand, "ClientManager.args");
+            ProcessStartInfo info = new ProcessStartInfo("mono", Path.Combine(Programs.Root, "out", "PrineVio", "PrineVio.exe") + " -blu") { UseShellExecute = false };
+            info.EnvironmentVariables["BRAND_ROOT"] = brand;
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            info.EnvironmentVariables["CLIENTMANAGER_RECORD"] = record;
+            using (Process wizard = Process.Start(info))
+            {
+                try
+                {
+                    // The welcome page's first row: the quick-menu button, then the report button. The
+                    // pointer goes back after the click: without a window manager, keys go where it is.
+                    int[][] buttons = new int[0][];
+                    for (int i = 0; i < 300 && buttons.Length < 2; i++)
+                    {
+                        Thread.Sleep(100);
+                        buttons = WindowsOfSize(180, 34);
+                    }
+                    Thread.Sleep(1000);
+                    Programs.Exec("xdotool", "mousemove --sync " + (buttons[1][0] + 90) + " " + (buttons[1][1] + 17) + " click 1 mousemove restore", "/tmp");
+                    for (int i = 0; i < 100 && !File.Exists(record); i++)
+                        Thread.Sleep(100);
+                }
+                finally
+                {
+                    wizard.Kill();
+                }
+            }
+            Assert.Equal("-t:5 -fs:ConfigurationWizard.xml -blu", File.ReadAllText(record).Trim());
+            foreach (string copy in new[] { "CommonConfig.xml", "ConfigurationWizard.xml", "reports.xsl", "CommonConfig.xsl" })
+                Assert.True(File.Exists(Path.Combine(brand, "commondata", "Data", "Temp", copy)), copy);
+        }
+
+        [Fact]
         public void WithoutAnActivation_NoFeatureNorProductIsOffered()
         {
             WizardForm form = Start();
