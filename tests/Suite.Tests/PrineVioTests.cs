@@ -82,7 +82,7 @@ namespace Suite.Tests
             Assert.Equal("wpUSERPROD", CurrentPage(form));
             // instrument_038 is not released for this activation; the platform tile is there, hidden.
             Assert.Equal(new[] { "instrument_001", "instrument_005", "instrument_007", "instrument_045" }, Ids(form.flp_productsVisible));
-            Assert.Equal(new[] { "instrument_002", "instrument_006", "instrument_067" }, Ids(form.flp_productsUnvisible));
+            Assert.Equal(new[] { "instrument_002", "instrument_006", "instrument_058", "instrument_067" }, Ids(form.flp_productsUnvisible));
 
             form.flp_productsVisible.Controls.OfType<ShowOtherButton>().Single().Controls.OfType<Button>().Single().PerformClick();
             Assert.True(form.flp_productsUnvisible.Visible);
@@ -369,6 +369,53 @@ namespace Suite.Tests
                 Assert.True(File.Exists(Path.Combine(brand, "commondata", "Data", "Temp", copy)), copy);
         }
 
+        /// <summary>Brand 1 (the only one with the headset page), the headset ticked, on to its page.</summary>
+        WizardForm StartAtTheHeadsetPage(string stack)
+        {
+            File.WriteAllText(Path.Combine(brand, "brand.ini"), File.ReadAllText(Path.Combine(brand, "brand.ini")).Replace("id=42", "id=1"));
+            Directory.CreateDirectory(Path.Combine(brand, "install", "Bin"));
+            File.Copy(Path.Combine(Programs.Root, "out", "brand", "install", "Bin", "CheckBT.exe"), Path.Combine(brand, "install", "Bin", "CheckBT.exe"));
+            Environment.SetEnvironmentVariable("CHECKBT_STACK", stack);
+            Environment.SetEnvironmentVariable("BTCONFIG_RECORD", Path.Combine(brand, "btconfig.args"));
+            string path = Environment.GetEnvironmentVariable("PATH");
+            if (!path.Contains("stubs/bt"))
+                Environment.SetEnvironmentVariable("PATH", Path.Combine(Programs.Root, "stubs", "bt") + ":" + path);
+            StandIn_SetActiveProductType(PLUS);
+            WizardForm form = Start();
+            Next(form);
+            Next(form);
+            form.flp_productsUnvisible.Controls.OfType<productImg>().Single(t => t.getProductID() == "instrument_058").Checked(true);
+            Next(form);
+            Assert.Equal("wpCuffie", CurrentPage(form));
+            Tile(form.wpCuffie, "instrument_058").Checked(true);
+            return form;
+        }
+
+        [Fact]
+        public void HeadsetPage_RunsTheConfigurationProgramOfTheStackCheckBTNames_AndEnds()
+        {
+            WizardForm form = StartAtTheHeadsetPage("1");
+            Next(form);
+            Assert.Equal("wpEND", CurrentPage(form));
+            Assert.Equal("MSBtConfig.exe -s -b01", File.ReadAllText(Path.Combine(brand, "btconfig.args")).Trim());
+            Next(form);
+            Assert.Equal("wpFine", CurrentPage(form));
+        }
+
+        [Fact]
+        public void HeadsetPage_WithNoBluetoothStack_ShowsTheError()
+        {
+            WizardForm form = StartAtTheHeadsetPage("0");
+            string shown = null;
+            ClickAnswering<Gui.Wizard.MyMsgBox>(form.wizard1.btnNext, box =>
+            {
+                shown = All<Label>(box).Single(l => l.Name == "lbText").Text;
+                All<Button>(box).Single(b => b.Name == "btOk").PerformClick();
+            });
+            Assert.Equal(form._resourcemgr.GetString("msgBox_message13"), shown);
+            Assert.False(File.Exists(Path.Combine(brand, "btconfig.args")));
+        }
+
         [Fact]
         public void WithoutAnActivation_NoFeatureNorProductIsOffered()
         {
@@ -397,7 +444,7 @@ namespace Suite.Tests
                     wizard.Kill();
                 }
             }
-            Assert.Equal(7, ReadShared(log).Split('\n').Count(line => line.Contains("Inserito strumento")));
+            Assert.Equal(8, ReadShared(log).Split('\n').Count(line => line.Contains("Inserito strumento")));
         }
 
         static string ReadShared(string file)
