@@ -119,19 +119,11 @@ namespace Suite.Tests
                 boxes[i].Text = "value" + i;
             form.cbxStati.SelectedItem = "Italy";
             // The operator dialog: a name typed and confirmed.
-            using (System.Windows.Forms.Timer typer = new System.Windows.Forms.Timer { Interval = 300 })
+            ClickAnswering<InsertOperatorForm>(form.btAddOperatore, dialog =>
             {
-                typer.Tick += delegate
-                {
-                    foreach (InsertOperatorForm dialog in Application.OpenForms.OfType<InsertOperatorForm>().ToArray())
-                    {
-                        dialog.Controls.OfType<TextBox>().Single().Text = "Mario";
-                        dialog.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Button>()).Single(b => b.Name == "btOk").PerformClick();
-                    }
-                };
-                typer.Start();
-                form.btAddOperatore.PerformClick();
-            }
+                dialog.Controls.OfType<TextBox>().Single().Text = "Mario";
+                dialog.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Button>()).Single(b => b.Name == "btOk").PerformClick();
+            });
             form.cbxOperatore.Text = "Mario";
             Next(form);
 
