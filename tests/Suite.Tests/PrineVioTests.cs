@@ -338,16 +338,19 @@ namespace Suite.Tests
             {
                 try
                 {
-                    // The welcome page's first row: the quick-menu button, then the report button. The
-                    // pointer goes back after the click: without a window manager, keys go where it is.
+                    // The welcome page's first row: the quick-menu button, then the report button, read
+                    // once the form's windows have stopped appearing and moving. The pointer goes back
+                    // after the click: without a window manager, keys go where it is.
                     int[][] buttons = new int[0][];
-                    for (int i = 0; i < 300 && buttons.Length < 2; i++)
+                    string seen = null, now = "";
+                    for (int i = 0; i < 100 && (buttons.Length < 2 || now != seen); i++)
                     {
-                        Thread.Sleep(100);
+                        Thread.Sleep(300);
+                        seen = now;
                         buttons = WindowsOfSize(180, 34);
+                        now = string.Join(";", buttons.Select(b => b[0] + "," + b[1]));
                     }
-                    Thread.Sleep(1000);
-                    Programs.Exec("xdotool", "mousemove --sync " + (buttons[1][0] + 90) + " " + (buttons[1][1] + 17) + " click 1 mousemove restore", "/tmp");
+                    Programs.Exec("xdotool", "mousemove " + (buttons[1][0] + 90) + " " + (buttons[1][1] + 17) + " click 1 mousemove restore", "/tmp");
                     for (int i = 0; i < 100 && !File.Exists(record); i++)
                         Thread.Sleep(100);
                 }
