@@ -17,7 +17,7 @@ namespace Suite.Tests
         [DllImport("libbrandystandin.so")]
         static extern void StandIn_SetActiveProductType(byte type);
 
-        const byte PLUS = 0x00, UNKNOWN = 0xFF;
+        const byte PLUS = 0x00, MATRIX = 0x02, UNKNOWN = 0xFF;
         readonly string brand = Programs.NewBrandRoot();
         readonly System.Collections.Generic.List<Form> forms = new System.Collections.Generic.List<Form>();
 
@@ -196,6 +196,7 @@ namespace Suite.Tests
             string saved = Path.Combine(brand, "commondata", "Data", "clientmanager", "orderimages", "Bottom.png");
             WizardForm form = Start();
             Next(form);
+            Assert.False(form.panelPreview.Visible || form.bt_preview.Visible || form.bt_resetLogo.Visible);
 
             ClickAnswering<PrineVio.Controls.ExplorerForm>(form.bt_sfoglia_logo, explorer =>
             {
@@ -291,6 +292,75 @@ namespace Suite.Tests
             Assert.Contains("devcom=RS232U.dll", File.ReadAllText(Path.Combine(conf, "misure.ini")));
         }
 
+        /// <summary>Ticks the product tiles of those ids on the product page and goes on.</summary>
+        static void TickProducts(WizardForm form, params string[] ids)
+        {
+            foreach (productImg product in form.flp_productsVisible.Controls.OfType<productImg>().Concat(form.flp_productsUnvisible.Controls.OfType<productImg>()))
+                if (ids.Contains(product.getProductID()))
+                    product.Checked(true);
+            Next(form);
+        }
+
+        [Fact]
+        public void Categories_EveryShippedOne_WalksToFine_SavingOscilloscopeAndGasPort()
+        {
+            // An activation that releases both the gas analyser and the rev counter.
+            StandIn_SetActiveProductType(MATRIX);
+            string wizardConfig = Path.Combine(brand, "commondata", "CAR", "Conf", "confwizard.xml");
+            string port = System.IO.Ports.SerialPort.GetPortNames().First();
+            WizardForm form = Start();
+            Next(form);
+            Next(form);
+            TickProducts(form, "instrument_002", "instrument_006", "instrument_045", "instrument_007", "instrument_038");
+
+            // Tribox's autodiagnosis has no link: straight on to the oscilloscope.
+            Step(form, form.wpAUTODIAGNOSIS_1, "instrument_002", "wpOscillo1");
+            Step(form, form.wpOscillo1, "instrument_045", "wpEND");
+            Next(form);
+            Step(form, form.wpSignal1, "instrument_045", "wpSignal3");
+            Step(form, form.wpSignal3, "instrument_034", "wpCOM");
+            Next(form);
+            Next(form);
+            Step(form, form.wpMISURE1, "instrument_006", "wpMISURE3");
+            Step(form, form.wpMISURE3, "instrument_034", "wpCOM");
+            Next(form);
+            Next(form);
+            Step(form, form.wpRC3_1, "instrument_038", "wpRC3_3");
+            Step(form, form.wpRC3_3, "instrument_034", "wpCOM");
+            Next(form);
+            Next(form);
+            Step(form, form.wpBATT1, "instrument_045", "wpBATT3");
+            Step(form, form.wpBATT3, "instrument_034", "wpCOM");
+            Next(form);
+            Next(form);
+            Step(form, form.wpTNET1, "instrument_006", "wpTNET3");
+            Step(form, form.wpTNET3, "instrument_034", "wpCOM");
+            Next(form);
+            Next(form);
+            // The gas analyser's serial link goes through the COM page too.
+            Step(form, form.wpGAS1, "instrument_007", "wpGAS2");
+            Step(form, form.wpGAS2, "instrument_015", "wpGAS3");
+            Step(form, form.wpGAS3, "instrument_015", "wpCOM");
+            Next(form);
+            Assert.Equal("wpEND", CurrentPage(form));
+            Next(form);
+            Assert.Equal("wpFine", CurrentPage(form));
+            Next(form);
+
+            Assert.Equal("instrument_002", Read(wizardConfig, "//autodiagnosis/product/@id"));
+            Assert.Equal("instrument_045", Read(wizardConfig, "//oscillo/product/@id"));
+            Assert.Equal("Uniprobe", Read(wizardConfig, "//oscillo/product/@name"));
+            foreach (string section in new[] { "signgen", "measures", "revcounter", "battery", "tnet" })
+            {
+                Assert.Equal("instrument_015", Read(wizardConfig, "//" + section + "/modules/module/@id"));
+                Assert.Equal(port, Read(wizardConfig, "//" + section + "/comType/@com"));
+            }
+            Assert.Equal("instrument_006", Read(wizardConfig, "//measures/product/@id"));
+            Assert.Equal("instrument_038", Read(wizardConfig, "//revcounter/product/@id"));
+            Assert.Equal("instrument_015", Read(wizardConfig, "//smokeAnalysis/products/product[@id='instrument_007']/equipments/equipment/@id"));
+            Assert.Equal(port, Read(wizardConfig, "//smokeAnalysis/products/product[@id='instrument_007']/@com"));
+        }
+
         [Fact]
         public void QuickMenu_DeletesExactlyTheTickedCategories_AfterYes()
         {
@@ -306,8 +376,10 @@ namespace Suite.Tests
             form.btn_attivaquickmenu.PerformClick();
             Assert.True(form.cbxA.Visible && form.cbxTpms.Visible);
             Assert.False(form.btn_cancellaConfigurazioni.Visible);
+            System.Drawing.Point place = form.cbxM.Location;
             form.cbxA.Checked = form.cbxM.Checked = true;
             Assert.True(form.btn_cancellaConfigurazioni.Visible);
+            Assert.Equal(place, form.cbxM.Location);
             ClickAnswering<Gui.Wizard.MyMsgBox>(form.btn_cancellaConfigurazioni, box => All<Button>(box).Single(b => b.Name == "btYes").PerformClick());
 
             Assert.Equal("", Read(wizardConfig, "//autodiagnosis/product/@id"));

@@ -346,6 +346,7 @@ namespace PrineVio
               if (user.Attributes["selected"] != null && user.Attributes["selected"].Value == "true")
                   cbxOperatore.Text = user.InnerText;
           }
+          enablePreview();
       }
 
       /// <summary>The logo cannot be chosen: its buttons and preview are off.</summary>

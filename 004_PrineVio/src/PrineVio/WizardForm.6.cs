@@ -47,10 +47,19 @@ namespace PrineVio
             }
             configCorrente++;
             e.Page = wpEND;
-            if (comType == null || idProdMgr.isBT(comType.getProductID()))
-                return;
+            comPage(e, last, wpEND, xpathCom, xpathInstr, comType, instrument);
+        }
 
-            setWpCOM(xpathCom, xpathInstr, last, wpEND);
+        /// <summary>
+        /// A serial or USB link goes through wpCOM, listing the ports found for the instrument,
+        /// before the next page; a Bluetooth link, or none, goes on at once. True when wpCOM is next.
+        /// </summary>
+        private bool comPage(PageEventArgs e, WizardPage back, WizardPage next, string xpathCom, string xpathInstr, productImg comType, string instrument)
+        {
+            if (comType == null || idProdMgr.isBT(comType.getProductID()))
+                return false;
+
+            setWpCOM(xpathCom, xpathInstr, back, next);
             removeAllItemsFromComboBox(comboBoxCOM);
             comboBoxCOM.Text = "";
             selectedComunicationConfig = idProdMgr.isUSB(comType.getProductID()) ? 2 : 1;
@@ -63,6 +72,7 @@ namespace PrineVio
             if (comboBoxCOM.Items.Count > 0)
                 comboBoxCOM.SelectedIndex = 0;
             e.Page = wpCOM;
+            return true;
         }
 
         #endregion
@@ -172,14 +182,16 @@ namespace PrineVio
             e.Page = wpUSERPROD;
         }
 
-        /// <summary>OscilloConf has no later steps: the chosen oscilloscope ends the category.</summary>
+        /// <summary>OscilloConf has no later steps: the chosen oscilloscope is saved and ends the category.</summary>
         private void wpOscillo1_CloseFromNext(object sender, PageEventArgs e)
         {
             Log.writeLog("wpOscillo1_CloseFromNext");
             if (!validPage(wpOscillo1, e))
                 return;
+            productImg selected = getSelectedItem(listPanelOscillo1);
+            oscilloConf.setXMLinstrument(selected);
             endCategory(e, wpOscillo1, wpOscillo1, "wpOscillo2_Label_Titolo", "wpInizio_Label_nome_OSCILLO", null, null, null,
-                getSelectedItem(listPanelOscillo1).getProductID());
+                selected.getProductID());
         }
 
         #endregion
@@ -303,7 +315,7 @@ namespace PrineVio
             if (gasConf.GraficaStep3(gasIteration.getCurrentItemConfiguration().getProductID()) > 0)
                 e.Page = wpGAS3;
             else
-                nextGasInstrument(e, wpGAS2);
+                nextGasInstrument(e, null);
         }
 
         private void wpGAS3_CloseFromBack(object sender, PageEventArgs e)
@@ -316,21 +328,32 @@ namespace PrineVio
             Log.writeLog("wpGAS3_CloseFromNext");
             if (!validPage(wpGAS3, e))
                 return;
-            gasConf.setXMLcom(gasInstruments, getSelectedItem(listPanelGas3), gasIteration.getCurrentIter());
-            nextGasInstrument(e, wpGAS3);
+            productImg comType = getSelectedItem(listPanelGas3);
+            gasConf.setXMLcom(gasInstruments, comType, gasIteration.getCurrentIter());
+            nextGasInstrument(e, comType);
         }
 
-        /// <summary>The next ticked gas instrument on page 2, or the end of the category.</summary>
-        private void nextGasInstrument(PageEventArgs e, WizardPage from)
+        /// <summary>
+        /// The next ticked gas instrument on page 2, or the end of the category; a serial or USB link
+        /// first goes through wpCOM, which writes the port into the instrument's product node. Back
+        /// from wpEND or wpCOM starts the category again, as Back from page 2 does.
+        /// </summary>
+        private void nextGasInstrument(PageEventArgs e, productImg comType)
         {
+            configCorrente = getPositionInSequence(wpGAS1);
+            string instrument = gasIteration.getCurrentItemConfiguration().getProductID();
+            string product = "//smokeAnalysis/products/product[@id=\"" + instrument + "\"]";
             gasIteration.setNumIter();
             if (gasIteration.getCurrentIter() < gasInstruments.Length)
             {
                 gasConf.GraficaStep2(wpGAS2, gasIteration.getCurrentItemConfiguration().getProductID());
                 e.Page = wpGAS2;
+                // wpCOM counts the category as left, as after endCategory.
+                if (comPage(e, wpGAS1, wpGAS2, product, product, comType, instrument))
+                    configCorrente++;
             }
             else
-                endCategory(e, from, wpGAS1, "wpGas1_Label_Titolo", "wpInizio_Label_nome_GAS", null, null, null, null);
+                endCategory(e, wpGAS1, wpGAS1, "wpGas1_Label_Titolo", "wpInizio_Label_nome_GAS", product, product, comType, instrument);
         }
 
         #endregion

@@ -445,7 +445,6 @@ namespace PrineVio
       this.pnlWelcome.Padding = new System.Windows.Forms.Padding(10);
       this.pnlWelcome.Controls.Add(this.btn_attivaquickmenu);
       this.pnlWelcome.Controls.Add(this.btn_configura);
-      this.pnlWelcome.Controls.Add(this.btn_cancellaConfigurazioni);
       this.pnlWelcome.Controls.Add(this.cbxA);
       this.pnlWelcome.Controls.Add(this.cbxM);
       this.pnlWelcome.Controls.Add(this.cbxOscilloscopio);
@@ -456,10 +455,12 @@ namespace PrineVio
       this.pnlWelcome.Controls.Add(this.cbxRC3);
       this.pnlWelcome.Controls.Add(this.cbxTpms);
       this.pnlWelcome.SetFlowBreak(this.btn_configura, true);
-      this.pnlWelcome.SetFlowBreak(this.btn_cancellaConfigurazioni, true);
       this.infoContainerQuickMenu.Dock = System.Windows.Forms.DockStyle.Fill;
       this.infoContainerQuickMenu.Controls.Add(this.pnlWelcome);
       this.pnlWelcome.BringToFront();
+      // Beside the first row, outside the flow: its BringToFront does not move it.
+      this.btn_cancellaConfigurazioni.Location = new System.Drawing.Point(385, 53);
+      this.infoContainerQuickMenu.Controls.Add(this.btn_cancellaConfigurazioni);
       this.wpWelcome.Name = "wpWelcome";
       this.wpWelcome.Dock = System.Windows.Forms.DockStyle.Fill;
       this.wpWelcome.Controls.Add(this.infoContainerQuickMenu);
@@ -549,6 +550,7 @@ namespace PrineVio
       this.tlpCustomer.Controls.Add(this.bt_preview, 2, 7);
       this.tlpCustomer.Controls.Add(this.bt_resetLogo, 3, 7);
       this.panelPreview.Size = new System.Drawing.Size(210, 90);
+      this.panelPreview.Visible = false;
       this.pictureBoxPreview.Dock = System.Windows.Forms.DockStyle.Fill;
       this.pictureBoxPreview.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
       this.panelPreview.Controls.Add(this.pictureBoxPreview);

@@ -8,7 +8,8 @@ namespace Gui.Wizard
     /// <summary>
     /// Shows one page of Pages at a time above a row of Back / Next / Cancel buttons. Next and Back
     /// raise the current page's CloseFromNext / CloseFromBack with the page that would follow; a
-    /// handler may point e.Page elsewhere. Next past the last page, and Cancel, close the form.
+    /// handler may point e.Page elsewhere, or move the wizard itself (PageIndex), which then stands.
+    /// Next past the last page, and Cancel, close the form.
     /// </summary>
     public class Wizard : UserControl
     {
@@ -101,8 +102,11 @@ namespace Gui.Wizard
         {
             if (vPageIndex < 0)
                 return;
+            int current = vPageIndex;
             PageEventArgs e = new PageEventArgs(vPageIndex + 1, vPages);
             vPages[vPageIndex].OnCloseFromNext(e);
+            if (vPageIndex != current)
+                return;
             if (e.PageIndex >= vPages.Count)
                 FindForm().Close();
             else if (e.PageIndex != vPageIndex)
@@ -113,9 +117,10 @@ namespace Gui.Wizard
         {
             if (vPageIndex <= 0)
                 return;
+            int current = vPageIndex;
             PageEventArgs e = new PageEventArgs(vPageIndex - 1, vPages);
             vPages[vPageIndex].OnCloseFromBack(e);
-            if (e.PageIndex >= 0 && e.PageIndex != vPageIndex)
+            if (vPageIndex == current && e.PageIndex >= 0 && e.PageIndex != vPageIndex)
                 ActivatePage(e.PageIndex, false);
         }
 
