@@ -34,6 +34,11 @@ namespace Suite.Tests
             return Process.Start(info);
         }
 
+        static System.Drawing.Color Picture(SetupItem row)
+        {
+            return ((System.Drawing.Bitmap)row.ctrlImage).GetPixel(14, 14);
+        }
+
         [Fact]
         public void Launcher_RunsEachSetup_CopiesItsSourceFirst_AndTellsAFailure()
         {
@@ -56,8 +61,15 @@ namespace Suite.Tests
                 SetupItem[] rows = form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<SetupItem>().ToArray();
                 Assert.Equal(new[] { "Diagnosis software", "Manuals update", "Drivers" }, rows.Select(r => r.text));
 
+                System.Drawing.Color notInstalled = Picture(rows[2]);
+                Assert.Equal(notInstalled, Picture(rows[0]));
                 foreach (SetupItem row in rows)
                     row.Controls.OfType<Button>().Single().PerformClick();
+
+                // The row's picture shows the installed setups.
+                Assert.NotEqual(notInstalled, Picture(rows[0]));
+                Assert.NotEqual(notInstalled, Picture(rows[1]));
+                Assert.Equal(notInstalled, Picture(rows[2]));
 
                 Assert.True(rows[0].Installed);
                 Assert.Equal("/quiet", File.ReadAllText(Path.Combine(setups, "diagnosis", "setup.log")).Split(' ').Last().Trim());
