@@ -235,6 +235,25 @@ namespace Suite.Tests
             Assert.Equal(nextPage, CurrentPage(form));
         }
 
+        /// <summary>Ticks the product tiles of those ids on the product page and goes on.</summary>
+        static void TickProducts(WizardForm form, params string[] ids)
+        {
+            foreach (productImg product in form.flp_productsVisible.Controls.OfType<productImg>().Concat(form.flp_productsUnvisible.Controls.OfType<productImg>()))
+                if (ids.Contains(product.getProductID()))
+                    product.Checked(true);
+            Next(form);
+        }
+
+        /// <summary>A category whose instrument's serial link (on page 3) goes through the COM page, then END.</summary>
+        static void SerialCategory(WizardForm form, Gui.Wizard.WizardPageLayouted first, string id, Gui.Wizard.WizardPageLayouted linkPage)
+        {
+            Step(form, first, id, linkPage.Name);
+            Step(form, linkPage, "instrument_034", "wpCOM");
+            Next(form);
+            Assert.Equal("wpEND", CurrentPage(form));
+            Next(form);
+        }
+
         [Fact]
         public void Categories_AutodiagnosisMeasuresAndTpms_WalkToFine_AndWriteTheirConfiguration()
         {
@@ -246,10 +265,7 @@ namespace Suite.Tests
             form.cbxA.Checked = form.cbxM.Checked = form.cbxTpms.Checked = true;
             Next(form);
             Next(form);
-            foreach (productImg product in form.flp_productsVisible.Controls.OfType<productImg>().Concat(form.flp_productsUnvisible.Controls.OfType<productImg>()))
-                if (product.getProductID() == "instrument_005" || product.getProductID() == "instrument_045" || product.getProductID() == "instrument_067")
-                    product.Checked(true);
-            Next(form);
+            TickProducts(form, "instrument_005", "instrument_045", "instrument_067");
             Assert.Equal("wpAUTODIAGNOSIS_1", CurrentPage(form));
 
             // Autodiagnosis: modules skipped, the serial link, then its port on the COM page.
@@ -292,15 +308,6 @@ namespace Suite.Tests
             Assert.Contains("devcom=RS232U.dll", File.ReadAllText(Path.Combine(conf, "misure.ini")));
         }
 
-        /// <summary>Ticks the product tiles of those ids on the product page and goes on.</summary>
-        static void TickProducts(WizardForm form, params string[] ids)
-        {
-            foreach (productImg product in form.flp_productsVisible.Controls.OfType<productImg>().Concat(form.flp_productsUnvisible.Controls.OfType<productImg>()))
-                if (ids.Contains(product.getProductID()))
-                    product.Checked(true);
-            Next(form);
-        }
-
         [Fact]
         public void Categories_EveryShippedOne_WalksToFine_SavingOscilloscopeAndGasPort()
         {
@@ -317,26 +324,11 @@ namespace Suite.Tests
             Step(form, form.wpAUTODIAGNOSIS_1, "instrument_002", "wpOscillo1");
             Step(form, form.wpOscillo1, "instrument_045", "wpEND");
             Next(form);
-            Step(form, form.wpSignal1, "instrument_045", "wpSignal3");
-            Step(form, form.wpSignal3, "instrument_034", "wpCOM");
-            Next(form);
-            Next(form);
-            Step(form, form.wpMISURE1, "instrument_006", "wpMISURE3");
-            Step(form, form.wpMISURE3, "instrument_034", "wpCOM");
-            Next(form);
-            Next(form);
-            Step(form, form.wpRC3_1, "instrument_038", "wpRC3_3");
-            Step(form, form.wpRC3_3, "instrument_034", "wpCOM");
-            Next(form);
-            Next(form);
-            Step(form, form.wpBATT1, "instrument_045", "wpBATT3");
-            Step(form, form.wpBATT3, "instrument_034", "wpCOM");
-            Next(form);
-            Next(form);
-            Step(form, form.wpTNET1, "instrument_006", "wpTNET3");
-            Step(form, form.wpTNET3, "instrument_034", "wpCOM");
-            Next(form);
-            Next(form);
+            SerialCategory(form, form.wpSignal1, "instrument_045", form.wpSignal3);
+            SerialCategory(form, form.wpMISURE1, "instrument_006", form.wpMISURE3);
+            SerialCategory(form, form.wpRC3_1, "instrument_038", form.wpRC3_3);
+            SerialCategory(form, form.wpBATT1, "instrument_045", form.wpBATT3);
+            SerialCategory(form, form.wpTNET1, "instrument_006", form.wpTNET3);
             // The gas analyser's serial link goes through the COM page too.
             Step(form, form.wpGAS1, "instrument_007", "wpGAS2");
             Step(form, form.wpGAS2, "instrument_015", "wpGAS3");
