@@ -293,7 +293,14 @@ namespace Suite.Tests
             Step(form, form.wpTpms3, "instrument_033", "wpEND");
             Next(form);
             Assert.Equal("wpFine", CurrentPage(form));
-            Next(form);
+            // End with the report ticked: the report browser is started (beside the test host there
+            // is none, so its error is answered), then the wizard closes.
+            form.checkBox4.Checked = true;
+            string error = null;
+            ClickAnswering<Gui.Wizard.MyMsgBox>(form.wizard1.btnNext, box => { error = string.Join(" ", All<Control>(box).Select(c => c.Text)); All<Button>(box).Single(b => b.Name == "btOk").PerformClick(); });
+            Assert.Contains("ClientManager.exe", error);
+            Assert.True(File.Exists(Path.Combine(brand, "commondata", "Data", "Temp", "ConfigurationWizard.xml")));
+            Assert.True(form.IsDisposed);
 
             Assert.Equal("instrument_005", Read(wizardConfig, "//autodiagnosis/product/@id"));
             Assert.Equal(port, Read(wizardConfig, "//autodiagnosis/comType/@com"));

@@ -533,12 +533,14 @@ namespace PrineVio
                releaseManager.setOpacimetro();
 			if(checkBox4.Checked)
 			{
-				// The wizard is hidden and disabled before the browser is started.
+				// The wizard is hidden and disabled before the browser is started, and enabled again
+				// once it ends, so that the closing after this handler ends the wizard.
 				this.Visible = false;
 				this.Enabled = false;
 				TopMost = false;
 				copyFilesForJalvefenBrowser();
 				launchJalvefenBrowser();
+				this.Enabled = true;
 			}
 			saveCfgWizardXML();
 		}
