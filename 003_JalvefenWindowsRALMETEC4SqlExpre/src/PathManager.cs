@@ -195,9 +195,9 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
                         // 64-bit Windows, so this checks the OS, not the process.
                         bool is64bit = !String.IsNullOrEmpty(Environment.GetEnvironmentVariable("PROCESSOR_ARCHITEW6432"));
                         // From a 32-bit process on 64-bit Windows, ProgramFiles resolves to the
-                        // x86 folder, the same as ProgramFilesX86.
+                        // x86 folder; ProgramW6432 names the 64-bit one.
                         if (is64bit)
-                            return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), 
+                            return System.IO.Path.Combine(Environment.GetEnvironmentVariable("ProgramW6432"), 
                                 "Microsoft SQL Server\\110\\Tools\\Binn\\SqlLocalDb.exe");
                         else
                             return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), 

@@ -164,7 +164,8 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
 
         /// <summary>
         /// Makes sure the instance answers, then attaches every database file found in
-        /// DbFilesFolder. Returns false as soon as one attach fails.
+        /// DbFilesFolder. Returns false as soon as one attach fails, once the folder's
+        /// "Everyone" rule is removed again.
         /// </summary>
         public bool AttachDBs()
         {
@@ -195,11 +196,10 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
                     _runSqlLocalDbCommand("delete " + _oldSqlInstanceName);
                     Program.WriteDebug("Old instance deleted!", false, 1000);
                     _log.WriteToLog("Old instance deleted!");
-
-                    File.WriteAllText(PathManager.OldSqlInstanceName, _sqlInstanceName);
-                    _log.WriteToLog("Set current sql instance name as old sql instance name");
-                    Program.WriteDebug("Set current sql instance name as old sql instance name", false, 1000);
                 }
+                File.WriteAllText(PathManager.OldSqlInstanceName, _sqlInstanceName);
+                _log.WriteToLog("Set current sql instance name as old sql instance name");
+                Program.WriteDebug("Set current sql instance name as old sql instance name", false, 1000);
 
                 _log.WriteToLog("Creating and starting instance '" + _sqlInstanceName + "'....");
                 Program.WriteDebug("Creating and starting instance '" + _sqlInstanceName + "'....", false, 0);
@@ -240,6 +240,7 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
                 _log.WriteToLog("Could not change directory permissions. Error: " + e.Message);
             }
             Dictionary<DbType, string> dbFileNames = _loadDBFileNames();
+            bool allAttached = true;
             foreach (string d in dbFileNames.Values)
             {
                 string dbFilePath = d;
@@ -247,7 +248,10 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
                 // The database name is the file name without extension. For example
                 // "123.primary.JALVEFEN.mdf" attaches as "123.primary.JALVEFEN".
                 if (!_attachDB(dbName, dbFilePath))
-                    return false;
+                {
+                    allAttached = false;
+                    break;
+                }
             }
             try
             {
@@ -257,6 +261,8 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
             {
                 _log.WriteToLog("Could not restore directory permissions. Error: " + e.Message);
             }
+            if (!allAttached)
+                return false;
             _log.WriteToLog("Dbs attached!");
             Program.UserFeedback("Dbs attached!", 1000);
             Program.WriteDebug("Dbs attached!", false, 1000);
@@ -643,6 +649,8 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
 
                 // _zipExtractor keeps the current extractor referenced while its asynchronous
                 // extraction runs.
+                if (_zipExtractor != null)
+                    _zipExtractor.Dispose();
                 _zipExtractor = new SevenZipExtractor(f);
                 _zipExtractor.ExtractionFinished += extractor_ExtractionFinished;
                 _zipExtractor.Extracting += extractor_Extracting;
@@ -823,6 +831,7 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
                 Program.WriteDebug("Db attach check failed. Reason: " + e.Message, false, 1000);
                 _log.WriteToLog("Db attach check failed. Reason: " + e.Message);
             }
+            conn.Dispose();
             return false;
         }
 
@@ -842,6 +851,7 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
                 _log.WriteToLog("Attaching db '" + dbFilePath + "' to the sql instance " + _sqlInstanceName);
                 if (_isDbAttached(dbName))
                 {
+                    conn.Dispose();
                     return true;
                 }
                 using (SqlCommand comm = conn.CreateCommand())

@@ -49,6 +49,8 @@ namespace Suite.Tests
 
             Assert.Equal(0, Programs.Run(Exe, "-ExtractDbs " + archives + " -AttachDbs -MoveDbFiles", brand).Code);
             Assert.True(File.Exists(Path.Combine(instance, "running")));
+            // The first run records the instance's name, so a later name change removes it.
+            Assert.Equal("RALMETEC_42", File.ReadAllText(Path.Combine(brand, "commondata", "Conf", "oldSqlInstanceName")));
             Assert.Equal(new[] { Path.Combine(data, "7.addon.JALVEFEN.mdf"), Path.Combine(logs, "7.addon.JALVEFEN_log.ldf") },
                 File.ReadAllLines(Path.Combine(instance, "databases", "7.addon.JALVEFEN")));
             Assert.Equal("7.primary.JALVEFEN log", File.ReadAllText(Path.Combine(logs, "7.primary.JALVEFEN_log.ldf")));

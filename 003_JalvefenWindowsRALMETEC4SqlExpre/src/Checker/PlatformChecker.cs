@@ -43,10 +43,10 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator.Checker
             }
             else
             {
-                IsAxone3 = !(root.OpenSubKey("Axone3") == null);
-                IsPegasoMobile = !(root.OpenSubKey("PegasoMobile") == null);
-                IsPegasoXP = !(root.OpenSubKey("PegasoXP") == null);
-                IsMultipegaso = !(root.OpenSubKey("Multipegaso") == null);
+                IsAxone3 = _keyFound(root.OpenSubKey("Axone3"));
+                IsPegasoMobile = _keyFound(root.OpenSubKey("PegasoMobile"));
+                IsPegasoXP = _keyFound(root.OpenSubKey("PegasoXP"));
+                IsMultipegaso = _keyFound(root.OpenSubKey("Multipegaso"));
 
                 if (IsAxone3)
                     _log.WriteToLog("Mi trovo su Axone3...");
@@ -56,14 +56,15 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator.Checker
                     _log.WriteToLog("Mi trovo su PegasoXP...");
                 if (IsMultipegaso)
                     _log.WriteToLog("Mi trovo su Multipegaso...");
+                root.Close();
             }
 
 
             // _findKey splits on both '/' and '\', so the forward slash here still opens
             // SOFTWARE\Axone4.
-            IsAxone4 = !(_findKey("SOFTWARE/Axone4", RegistryHive.LocalMachine) == null);
-            IsMultiPegaso2_Diagnosi = !(_findKey("SOFTWARE\\MultiPegaso2_Diagnosi", RegistryHive.LocalMachine) == null);
-            IsMultiPegaso2_Gas = !(_findKey("SOFTWARE\\MultiPegaso2_Gas", RegistryHive.LocalMachine) == null);
+            IsAxone4 = _keyFound(_findKey("SOFTWARE/Axone4", RegistryHive.LocalMachine));
+            IsMultiPegaso2_Diagnosi = _keyFound(_findKey("SOFTWARE\\MultiPegaso2_Diagnosi", RegistryHive.LocalMachine));
+            IsMultiPegaso2_Gas = _keyFound(_findKey("SOFTWARE\\MultiPegaso2_Gas", RegistryHive.LocalMachine));
 
             if (IsAxone4)
                 _log.WriteToLog("Mi trovo su Axone4...");
@@ -80,7 +81,8 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator.Checker
             _log.WriteToLog("Username: " + userName);
 
 
-            IsMachineNameEqualToUserName = machineName == userName;
+            // The identity name is "DOMAIN\user"; only the account name is compared.
+            IsMachineNameEqualToUserName = String.Equals(machineName, userName.Substring(userName.LastIndexOf('\\') + 1), StringComparison.OrdinalIgnoreCase);
 
             Version os = Environment.OSVersion.Version;
             _log.WriteToLog("OS: " + Environment.OSVersion.VersionString + " - " + Environment.OSVersion.ServicePack);
@@ -136,7 +138,7 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator.Checker
 
         /// <summary>
         /// Opens each path segment in turn and returns null as soon as one is missing. Opened keys
-        /// are read-only and never closed.
+        /// are read-only; each one but the last is closed once its subkey is open.
         /// </summary>
         private RegistryKey _findKey(string keyPath, RegistryHive hive)
         {
@@ -174,10 +176,24 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator.Checker
             for (int i = 0; i < nameParts.Length; i++)
             {
                 if (rootKey == null) break;
-                rootKey = rootKey.OpenSubKey(nameParts[i]);
+                RegistryKey subKey = rootKey.OpenSubKey(nameParts[i]);
+                if (i > 0)
+                    rootKey.Close();
+                rootKey = subKey;
             }
 
             return rootKey;
+        }
+
+        /// <summary>
+        /// True when the key was found; the key is closed.
+        /// </summary>
+        private bool _keyFound(RegistryKey key)
+        {
+            if (key == null)
+                return false;
+            key.Close();
+            return true;
         }
     }
 }
