@@ -26,8 +26,9 @@ namespace checkhelp2
                 System.Threading.Thread.Sleep(100);
             }
 
-            // For example, lang "en" and code 12 give "manual_en_*12*_*.*.*". The wildcards also
-            // let a code such as 120 match.
+            // For example, lang "en" and code 12 give "manual_en_*12*_*.*.*". The wildcards let
+            // the code stand among others ("12.34"); IsValidForCode then drops other codes such
+            // as 120.
             string actual_manuals_pattern = string.Format(manuals_search_pattern, lang, ralmetec4_code);
 
             string[] manual_name_list = Directory.GetFiles(jalvefenDocInstallDir,
@@ -35,7 +36,9 @@ namespace checkhelp2
 
             foreach (string manual_name in manual_name_list)
             {
-                manual_list.Add(new Manual(manual_name));
+                Manual manual = new Manual(manual_name);
+                if (manual.IsValidForCode(ralmetec4_code))
+                    manual_list.Add(manual);
             }
 
             return manual_list;
@@ -61,7 +64,9 @@ namespace checkhelp2
 
             foreach (string manual_name in manual_name_list)
             {
-                manual_list.Add(new Manual(manual_name));
+                Manual manual = new Manual(manual_name);
+                if (manual.IsValidForCode(ralmetec4_code))
+                    manual_list.Add(manual);
             }
 
             return manual_list;

@@ -190,8 +190,9 @@ namespace checkhelp2
             if (!IsNullManual())
             {
                 string manual_dir = Path.GetDirectoryName(_manualName);
-                // This is a case-sensitive substring test on the directory, not a prefix check.
-                return manual_dir.Contains(data_dir_path);
+                // The directory must be the data dir or lie inside it, in any case.
+                return (Path.GetFullPath(manual_dir).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar).StartsWith(
+                    Path.GetFullPath(data_dir_path).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
             }
             return false;
         }

@@ -103,6 +103,8 @@ namespace Suite.Tests
             string installDoc = Path.Combine(brand, "install", "Lang", "doc");
             Directory.CreateDirectory(installDoc);
             File.WriteAllText(Path.Combine(installDoc, "manual_en-GB_123_5000.3.pdf"), "installed");
+            // Another module's manual, whose code holds this one's, is no local it-IT manual of 123.
+            File.WriteAllText(Path.Combine(installDoc, "manual_it-IT_1234_5000.9.pdf"), "module 1234");
 
             Assert.Equal(0, Programs.Run(Exe, "-l en-GB -l2 it-IT -m 123 -v 5 -s", brand).Code);
             Assert.Equal(new[] { Path.Combine(docDir, "manual_it-IT_123_5000.2.pdf") }, Directory.GetFiles(docDir));

@@ -10,6 +10,9 @@ namespace checkhelp2.Views.InputDialogs
             {
                 components.Dispose();
             }
+            // The type's icon is loaded from its file, which stays locked until it is disposed.
+            if (disposing && panel_image.BackgroundImage != null)
+                panel_image.BackgroundImage.Dispose();
             base.Dispose(disposing);
         }
 

@@ -98,6 +98,7 @@ namespace checkhelp2.Views.InputDialogs
             // before LoadLangResources copies it into the label. It must run after
             // ResizeAllComponents so that the label size and font are the resized ones.
             SizeF sizeMessage = graph.MeasureString(messageValue, label_text.Font, label_text.Width);
+            graph.Dispose();
             if (sizeMessage.Height > label_text.Height)
             {
                 // The overflow gets a 10% margin, is added to the form height and is rounded up.
