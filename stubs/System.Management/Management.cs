@@ -71,7 +71,7 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         readonly List<ManagementObject> _items;
 
@@ -80,15 +80,19 @@ namespace System.Management
         public int Count { get { return _items.Count; } }
 
         public IEnumerator GetEnumerator() { return _items.GetEnumerator(); }
+
+        public void Dispose() { }
     }
 
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         readonly string _query;
 
         public ManagementObjectSearcher(string queryString) { _query = queryString; }
 
         public ManagementObjectSearcher(string scope, string queryString) : this(queryString) { }
+
+        public void Dispose() { }
 
         public ManagementObjectCollection Get()
         {

@@ -181,5 +181,6 @@ intptr_t GetCurrentProcess(void) { return -1; }
 int OpenProcessToken(intptr_t process, int access, intptr_t *token) { *token = 1; return 1; }
 int LookupPrivilegeValue(const char *host, const char *name, int64_t *luid) { *luid = 19; return 1; }
 int AdjustTokenPrivileges(intptr_t token, int disable_all, void *state, int length, void *previous, void *return_length) { return 1; }
+int CloseHandle(intptr_t handle) { return 1; }
 int RegSetValue(int key, const char *sub_key, int type, const char *data, int length) { return 0; }
 intptr_t FindWindowEx(intptr_t parent, intptr_t child_after, const char *class_name, intptr_t window_name) { return 0; }

@@ -83,15 +83,40 @@ namespace Suite.Tests
         [Fact]
         public void ShutdownMode_BroadcastsAndRecordsTheShutdownRequest()
         {
-            string record = Path.Combine(Programs.NewFolder(), "shutdown.log");
+            string record = Path.Combine(Programs.NewFolder(), "shutdown.log"), noLanguage = record + ".nolang";
+            // Without a language the request still goes out, in the default one.
             using (Process launcher = Start("-shutdown:1033", brand, record))
+            using (Process withoutLanguage = Start("-shutdown:", brand, noLanguage))
             {
                 Assert.True(launcher.WaitForExit(60000));
                 Assert.Equal(0, launcher.ExitCode);
+                Assert.True(withoutLanguage.WaitForExit(30000));
             }
-            string[] lines = File.ReadAllLines(record);
-            Assert.Equal("§SHUTDOWN_AX3§ 0x0 0x0", lines[0]);
-            Assert.Equal("ExitWindowsEx 0x5 0x0", lines[1]);
+            foreach (string file in new[] { record, noLanguage })
+            {
+                string[] lines = File.ReadAllLines(file);
+                Assert.Equal("§SHUTDOWN_AX3§ 0x0 0x0", lines[0]);
+                Assert.Equal("ExitWindowsEx 0x5 0x0", lines[1]);
+            }
+        }
+
+        [Fact]
+        public void MessageBox_EscapeAnswersNoOrCancel()
+        {
+            using (System.Windows.Forms.Timer escape = new System.Windows.Forms.Timer { Interval = 500 })
+            {
+                escape.Tick += delegate
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is MsgBoxExt);
+                    if (box == null)
+                        return;
+                    box.Activate();
+                    Programs.Exec("xdotool", "key Escape", "/tmp");
+                };
+                escape.Start();
+                Assert.Equal(DialogResult.No, MsgBoxExt.ShowMyMessagebox(null, "Go on?", "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question));
+                Assert.Equal(DialogResult.Cancel, MsgBoxExt.ShowMyMessagebox(null, "Try again?", "Error", MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand));
+            }
         }
 
         [Fact]

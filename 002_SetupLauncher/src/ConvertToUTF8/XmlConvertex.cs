@@ -24,23 +24,33 @@ namespace ConvertToUTF8
             {
                 Console.WriteLine("ANSItoUTF8 Load: " + sourcefile);
 
+                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+                // Loading does not resolve external DTDs or entities. A malformed file throws here,
+                // before any file is opened.
+                doc.XmlResolver = null;
+                doc.Load(sourcefile);
+
                 System.IO.StreamReader sr = new System.IO.StreamReader(sourcefile, System.Text.Encoding.Default);
 
-                if (sr.CurrentEncoding != System.Text.Encoding.UTF8)
+                // A file whose bytes all decode as UTF-8 is UTF-8 already, with or without a byte
+                // order mark.
+                bool isUTF8 = true;
+                try { new System.Text.UTF8Encoding(false, true).GetString(System.IO.File.ReadAllBytes(sourcefile)); }
+                catch (System.Text.DecoderFallbackException) { isUTF8 = false; }
+
+                if (!isUTF8)
                 {
                     System.IO.StreamWriter sw = new System.IO.StreamWriter(destfile, false, System.Text.Encoding.UTF8);
 
-                    System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-                    // Loading does not resolve external DTDs or entities.
-                    doc.XmlResolver = null;
-                    doc.Load(sourcefile);
-                    // Assumes the first node is the XML declaration; its text is replaced wherever
-                    // it appears verbatim in the raw file.
+                    // The XML declaration's text is replaced wherever it appears verbatim in the
+                    // raw file; a file without one is read as UTF-8 anyway.
                     String oldHeader = doc.FirstChild.InnerText;
 
                     String newHeader = "version=\"1.0\" encoding=\"UTF-8\"";
 
-                    string result = sr.ReadToEnd().Replace(oldHeader, newHeader);
+                    string result = sr.ReadToEnd();
+                    if (doc.FirstChild is System.Xml.XmlDeclaration)
+                        result = result.Replace(oldHeader, newHeader);
 
                     sw.Write(result);
 

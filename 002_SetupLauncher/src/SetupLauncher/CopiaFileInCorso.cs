@@ -172,8 +172,7 @@ namespace SetupLauncher
 		{
 			if(!Directory.Exists(dest))
 				Directory.CreateDirectory(dest);
-			// If the source folder is missing, nothing is copied and the dialog is not closed
-			// here.
+			// If the source folder is missing, nothing is copied and the dialog closes at once.
 			if(Directory.Exists(source)&&Directory.Exists(dest))
 			{
 				DirectoryInfo d=new DirectoryInfo(source);
@@ -190,15 +189,14 @@ namespace SetupLauncher
 						updateGraphics(fi.Name,c);
 						System.Threading.Thread.Sleep(10);
 					}
-					// Reached only after every file is copied; after an exception the dialog stays
-					// open.
-					this.Close();
 				}
 				catch(Exception d2)
 				{
 					MessageBox.Show(d2.ToString());
 				}
 			}
+			// Closed on the UI thread, after the copy or its error.
+			this.Invoke(new MethodInvoker(this.Close));
 		}
 
 	}

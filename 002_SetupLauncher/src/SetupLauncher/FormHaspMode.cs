@@ -283,7 +283,9 @@ namespace SetupLauncher
 			try
 			{
 				
-				if(InstallHaspDriver(_haspVertoInstall))
+				// Without a valid language and driver version nothing is installed; the -1 set
+				// by the constructor stays.
+				if(_haspVertoInstall != "" && InstallHaspDriver(_haspVertoInstall))
 				{
 					int loopCount;
 					
@@ -942,6 +944,8 @@ namespace SetupLauncher
 				}
 
 				string platform =  rk.GetValue("Platform").ToString().ToLower(Thread.CurrentThread.CurrentUICulture);
+				rk.Close();
+				lm.Close();
 
 				return platform.Trim();
 			}

@@ -116,9 +116,9 @@ namespace SetupLauncher
 			try
 			{
 				// Element 1 must be a numeric culture identifier; any failure here sets exit code
-				// -1 and leaves the designer text.
-				int langCode = Convert.ToInt32(_splittedHaspParams[1]);
+				// -1 and leaves the designer text and the current culture.
 				_resourcemgr = new ResourceManager("SetupLauncher.SetupLauncherRes",Assembly.GetExecutingAssembly());
+				int langCode = Convert.ToInt32(_splittedHaspParams[1]);
 				// Set before GetString so that the resource lookup uses this culture.
 				System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(langCode);
 				logFile.WriteLine("current lang code  = " + langCode);
@@ -207,7 +207,7 @@ namespace SetupLauncher
 			Thread.Sleep(15000);
 			
 			shutdown();
-			SetExitCode(0);
+			SetExitCode(Environment.ExitCode);
 			this.Close();
 
 		}
@@ -250,6 +250,7 @@ namespace SetupLauncher
 			LookupPrivilegeValue(null, SE_SHUTDOWN_NAME, ref tp.Luid);
 			// Length 0 and null pointers mean the previous state is not requested.
 			AdjustTokenPrivileges(htok, false, ref tp, 0, IntPtr.Zero, IntPtr.Zero);
+			Win32.CloseHandle(htok);
 
 		}
 

@@ -109,6 +109,7 @@ namespace SetupLauncher
             this.Name = "LoadingForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Paint += new System.Windows.Forms.PaintEventHandler(this.Form_Loading_Paint);
+            this.Closed += new System.EventHandler(this.Loading_Closed);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox2)).EndInit();
             this.ResumeLayout(false);
 
@@ -150,6 +151,7 @@ namespace SetupLauncher
 
         private void Loading_Closed(object sender, System.EventArgs e)
         {
+            ImageAnimator.StopAnimate(pictureBox2.Image, new EventHandler(this.OnFrameChanged));
             pictureBox2.Image.Dispose();
         }
 

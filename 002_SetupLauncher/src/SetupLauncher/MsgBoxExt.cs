@@ -213,6 +213,8 @@ namespace SetupLauncher
 			btn.MouseEnter += mouseEnter;
 			btn.MouseLeave += mouseLeave;
 			btn.Tag = resultWhenButtonIsPressed;
+			// Escape and Enter click the form's Cancel and Accept buttons, which raises Click alone.
+			btn.Click += delegate { ret = resultWhenButtonIsPressed; };
 		}
 
 		private void InitButtons(out BtnExt btnYES,out BtnExt btnNO,out BtnExt btnOK,out BtnExt btnCANCEL,out BtnExt btnRETRY,int sz,TypeButtons def)
@@ -227,7 +229,7 @@ namespace SetupLauncher
 
 		/// <summary>
 		/// Only Return is handled here. Escape reaches the form's CancelButton when the case in
-		/// Draw assigns one.
+		/// Draw assigns one, and its Click sets ret.
 		/// </summary>
 		private void btn_KeyUp(object sender, KeyEventArgs e)
 		{
@@ -366,10 +368,13 @@ namespace SetupLauncher
 		/// </summary>
 		public static DialogResult ShowMyMessagebox(MainForm owner, string text, string caption, MessageBoxButtons paraBTN, MessageBoxIcon icon, TypeButtons defaultButton)
 		{
-			MsgBoxExt box = new MsgBoxExt(owner);
-			box.Draw(text,caption,icon,paraBTN,defaultButton);
-			box.ShowMsg();
-			return box.ret;
+			using (MsgBoxExt box = new MsgBoxExt(owner))
+			{
+				box.Draw(text,caption,icon,paraBTN,defaultButton);
+				box.ShowMsg();
+				box.immagini.ForEach(delegate(Image image) { image.Dispose(); });
+				return box.ret;
+			}
 		}
 
 		/// <summary>

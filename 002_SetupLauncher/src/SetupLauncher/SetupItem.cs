@@ -126,11 +126,11 @@ namespace SetupLauncher
 		// GESTIONE COLORE IMAGINE IN BASE ALLO STATO DELL'APPLICAZIONE
 		private void installedChange()
 		{
-			// Relies on the designer order: index 0 is "disable" and index 1 is "enable".
+			// By key: EnableState and DisableState move their image to the end of the list.
 			if ( installed )
-				ctrlImage = imageList1.Images[1];
+				ctrlImage = imageList1.Images["enable"];
 			else
-				ctrlImage = imageList1.Images[0];
+				ctrlImage = imageList1.Images["disable"];
 		}
 
 		// GESTIONE RECUPERO PARAMETRI DA CHIAMARE CLICK MANUALE/INSTALL

@@ -18,8 +18,9 @@ namespace SetupLauncher
 
             try
             {
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT DeviceID From Win32_PnPEntity");
-                foreach (ManagementObject share in searcher.Get())
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT DeviceID From Win32_PnPEntity"))
+                using (ManagementObjectCollection shares = searcher.Get())
+                foreach (ManagementObject share in shares)
                 {
                     // Case-sensitive substring match on the device ID. A null DeviceID throws,
                     // which ends the scan with false unless a match was already found.
