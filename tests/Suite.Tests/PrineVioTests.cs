@@ -198,7 +198,8 @@ namespace Suite.Tests
             Next(form);
             Assert.False(form.panelPreview.Visible || form.bt_preview.Visible || form.bt_resetLogo.Visible);
 
-            ClickAnswering<PrineVio.Controls.ExplorerForm>(form.bt_sfoglia_logo, explorer =>
+            // Opens the folder in the explorer and picks the picture; gives the folder's node.
+            Func<Form, TreeNode> pick = explorer =>
             {
                 TreeView tree = All<TreeView>(explorer).Single();
                 TreeNode node = tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "/");
@@ -206,11 +207,26 @@ namespace Suite.Tests
                 foreach (string part in folder.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
                     tree.SelectedNode = node = node.Nodes.Cast<TreeNode>().Single(n => n.Text == part);
                 All<ListBox>(explorer).Single().SelectedItem = "logo.png";
+                return node;
+            };
+            ClickAnswering<PrineVio.Controls.ExplorerForm>(form.bt_sfoglia_logo, explorer =>
+            {
+                pick(explorer);
                 All<Button>(explorer).Single(b => b.Name == "buttonOK").PerformClick();
             });
             using (System.Drawing.Image logo = System.Drawing.Image.FromFile(saved))
                 Assert.Equal(new System.Drawing.Size(150, 75), logo.Size);
             Assert.True(form.bt_preview.Visible && form.bt_resetLogo.Visible);
+
+            // A picture picked, then another folder opened: OK has no picture to save and asks, and
+            // the saved logo stays.
+            ClickAnswering<PrineVio.Controls.ExplorerForm>(form.bt_sfoglia_logo, explorer =>
+            {
+                All<TreeView>(explorer).Single().SelectedNode = pick(explorer).Parent;
+                ClickAnswering<Gui.Wizard.MyMsgBox>(All<Button>(explorer).Single(b => b.Name == "buttonOK"), box => All<Button>(box).Single(b => b.Name == "btNo").PerformClick());
+                explorer.Close();
+            });
+            Assert.True(File.Exists(saved));
 
             Raise(form.bt_preview, "OnMouseHover");
             Assert.True(form.panelPreview.Visible);
@@ -221,6 +237,19 @@ namespace Suite.Tests
             ClickAnswering<Gui.Wizard.MyMsgBox>(form.bt_resetLogo, box => All<Button>(box).Single(b => b.Name == "btYes").PerformClick());
             Assert.False(File.Exists(saved));
             Assert.False(form.bt_preview.Visible || form.bt_resetLogo.Visible);
+        }
+
+        [Fact]
+        public void WizardButton_WithoutImages_PaintsItsText_DisabledOrEscape()
+        {
+            using (Gui.Wizard.BtnExt button = new Gui.Wizard.BtnExt { Text = "Next", Size = new System.Drawing.Size(100, 45), Enabled = false })
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(100, 45))
+            {
+                button.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, 100, 45));
+                button.Enabled = true;
+                button.IsEsc = true;
+                button.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, 100, 45));
+            }
         }
 
         static productImg Tile(Gui.Wizard.WizardPageLayouted page, string id)
@@ -297,8 +326,11 @@ namespace Suite.Tests
             // is none, so its error is answered), then the wizard closes.
             form.checkBox4.Checked = true;
             string error = null;
-            ClickAnswering<Gui.Wizard.MyMsgBox>(form.wizard1.btnNext, box => { error = string.Join(" ", All<Control>(box).Select(c => c.Text)); All<Button>(box).Single(b => b.Name == "btOk").PerformClick(); });
+            bool shown = false;
+            ClickAnswering<Gui.Wizard.MyMsgBox>(form.wizard1.btnNext, box => { error = string.Join(" ", All<Control>(box).Select(c => c.Text)); shown = form.Visible; All<Button>(box).Single(b => b.Name == "btOk").PerformClick(); });
             Assert.Contains("ClientManager.exe", error);
+            // The wizard that hid itself for the browser shows again with the error.
+            Assert.True(shown);
             Assert.True(File.Exists(Path.Combine(brand, "commondata", "Data", "Temp", "ConfigurationWizard.xml")));
             Assert.True(form.IsDisposed);
 
@@ -332,10 +364,13 @@ namespace Suite.Tests
             Step(form, form.wpOscillo1, "instrument_045", "wpEND");
             Next(form);
             SerialCategory(form, form.wpSignal1, "instrument_045", form.wpSignal3);
-            SerialCategory(form, form.wpMISURE1, "instrument_006", form.wpMISURE3);
+            // Axone 2000's one link module has a fixed port: no link page.
+            Step(form, form.wpMISURE1, "instrument_006", "wpEND");
+            Next(form);
             SerialCategory(form, form.wpRC3_1, "instrument_038", form.wpRC3_3);
             SerialCategory(form, form.wpBATT1, "instrument_045", form.wpBATT3);
-            SerialCategory(form, form.wpTNET1, "instrument_006", form.wpTNET3);
+            Step(form, form.wpTNET1, "instrument_006", "wpEND");
+            Next(form);
             // The gas analyser's serial link goes through the COM page too.
             Step(form, form.wpGAS1, "instrument_007", "wpGAS2");
             Step(form, form.wpGAS2, "instrument_015", "wpGAS3");
@@ -352,7 +387,7 @@ namespace Suite.Tests
             foreach (string section in new[] { "signgen", "measures", "revcounter", "battery", "tnet" })
             {
                 Assert.Equal("instrument_015", Read(wizardConfig, "//" + section + "/modules/module/@id"));
-                Assert.Equal(port, Read(wizardConfig, "//" + section + "/comType/@com"));
+                Assert.Equal(section == "measures" || section == "tnet" ? "COM1" : port, Read(wizardConfig, "//" + section + "/comType/@com"));
             }
             Assert.Equal("instrument_006", Read(wizardConfig, "//measures/product/@id"));
             Assert.Equal("instrument_038", Read(wizardConfig, "//revcounter/product/@id"));
@@ -480,6 +515,25 @@ namespace Suite.Tests
             });
             Assert.Equal(form._resourcemgr.GetString("msgBox_message13"), shown);
             Assert.False(File.Exists(Path.Combine(brand, "btconfig.args")));
+        }
+
+        [Fact]
+        public void RightToLeftLanguage_EnlargesEachFontByTwoPointsOnce()
+        {
+            string ini = Path.Combine(brand, "brand.ini");
+            File.WriteAllText(ini, File.ReadAllText(ini).Replace("lang=en-GB", "lang=he-IL"));
+            System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
+            try
+            {
+                WizardForm form = Start();
+                // The wizard, its button panel and Next all took the form's font: each grew by two points, once.
+                Assert.Equal(form.Font.SizeInPoints + 2, form.wizard1.Font.SizeInPoints);
+                Assert.Equal(form.Font.SizeInPoints + 2, form.wizard1.btnNext.Font.SizeInPoints);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = culture;
+            }
         }
 
         [Fact]

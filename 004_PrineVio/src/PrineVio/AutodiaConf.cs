@@ -117,10 +117,11 @@ namespace PrineVio
 
                 this.selectedInstrument = new productImg(proID, img, parent.instrumentPlatform,
                     true, parent, false, false, true);
+                selectedInstrument = proID;
             }
 
-            // The local selectedInstrument still holds the ID read before the replacement (for
-            // example MODULI_INTERNI). The module count is looked up under that ID.
+            // The modules are counted under the product in use: for the internal modules, the
+            // platform that replaced them.
             int modules = parent.releaseXML.SelectNodes("//products/product[@id=\"" +
                                                         selectedInstrument + "\"]/autodiagnosis/modules/module").Count;
             if (modules > 0)

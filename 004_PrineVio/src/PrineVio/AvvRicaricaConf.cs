@@ -62,7 +62,7 @@ namespace PrineVio
 					selectedInstrument="instrument_011";
 				}
 				ricercaModuli="//products/product[@id=\""+selectedInstrument+"\"]/battery/modules/module";
-				parent.listPanelBatt2=parent.releaseManager.caricaModuli_kit(panel, selectedInstrument, ricercaModuli, parent.listPanelGas2);
+				parent.listPanelBatt2=parent.releaseManager.caricaModuli_kit(panel, selectedInstrument, ricercaModuli, parent.listPanelBatt2);
 				parent.listPanelBatt2=parent.releaseManager.getLastConfig_UserProducts(parent.listPanelBatt2,"//battery//modules//module");
 			}
 			else

@@ -49,7 +49,7 @@ namespace PrineVio
 			
 			string xpathsearch = 	"//products/product[@id=\"" + selectedInstrument+ "\"]/revcounter/modules/module";
 			//Carico lista per Step 2
-			parent.listPanelRC3_2 = parent.releaseManager.caricaModuli_kit(panel, selectedInstrument, xpathsearch, parent.listPanelGas2);
+			parent.listPanelRC3_2 = parent.releaseManager.caricaModuli_kit(panel, selectedInstrument, xpathsearch, parent.listPanelRC3_2);
 			parent.listPanelRC3_2 = parent.releaseManager.getLastConfig_UserProducts(parent.listPanelRC3_2, "//revcounter//modules//module");
 		}
 		public int GraficaStep3(string selectedInstrument){

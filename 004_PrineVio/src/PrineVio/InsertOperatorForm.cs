@@ -60,7 +60,8 @@ namespace PrineVio
             // Strings are looked up in the wizard's resources. A missing key yields null, which
             // leaves the control text empty.
             _resourcemgr = new ResourceManager("PrineVio.Wizard", Assembly.GetExecutingAssembly());
-            // Re-centres the dialog over the wizard whenever the display settings change.
+            // Re-centres the dialog over the wizard whenever the display settings change, until
+            // Dispose.
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += displaySettingsChanged;
             this.loadString();
             this.setGraphicMessageBox();
@@ -371,6 +372,7 @@ namespace PrineVio
             resources.ApplyResources(this.tb_nomeOperatore, "tb_nomeOperatore");
             this.tb_nomeOperatore.Name = "tb_nomeOperatore";
             this.tb_nomeOperatore.Enter += new System.EventHandler(this.tb_nomeOperatore_Enter);
+            this.tb_nomeOperatore.Leave += new System.EventHandler(this.tb_nomeOperatore_Leave);
             // 
             // lb_operatore
             // 
@@ -409,6 +411,8 @@ namespace PrineVio
                 {
                     components.Dispose();
                 }
+                Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= displaySettingsChanged;
+                immagini.ForEach(delegate(Image image) { image.Dispose(); });
             }
             base.Dispose(disposing);
         }

@@ -129,16 +129,17 @@ namespace PrineVio
             if (RTLculture)
             {
                 // Each control gets its current point size plus 2 in Tahoma, for example 8.25 pt
-                // becomes 10.25 pt. The style is set to Regular, so bold or italic is lost.
+                // becomes 10.25 pt. The style is set to Regular, so bold or italic is lost. The
+                // children go first, so one that inherits this control's font reads it unchanged.
                 float size = ctrl.Font.SizeInPoints;
                 byte CharSet = 178;
-                ctrl.Font = new System.Drawing.Font("Tahoma", size + 2, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, CharSet);
 
                 foreach (System.Windows.Forms.Control Ctl in ctrl.Controls)
                 {
                     // recursive
                     IncreaseFont(Ctl);
                 }
+                ctrl.Font = new System.Drawing.Font("Tahoma", size + 2, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, CharSet);
             }
         }
 

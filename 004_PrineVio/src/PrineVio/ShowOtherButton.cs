@@ -26,6 +26,9 @@ namespace PrineVio
             {
                 components.Dispose();
             }
+            // The arrow is loaded from its theme file, which stays locked until it is disposed.
+            if (disposing && btnShowOther.Image != null)
+                btnShowOther.Image.Dispose();
             base.Dispose(disposing);
         }
         private void InitializeComponent()

@@ -122,18 +122,21 @@ namespace PrineVio {
 
 			Graphics g = CreateGraphics();
 			SizeF sizeStr = g.MeasureString(Text, Font);
+			g.Dispose();
 
-			// Middle and Bottom both centre the text vertically; only Top places it at y=0.
-			// Example: client height 40 and text height 13.6 gives (40 - 13) / 2 = 13.
+			// Middle centres the text vertically, Bottom puts it on the bottom edge and Top at
+			// y=0. Example: client height 40 and text height 13.6 gives (40 - 13) / 2 = 13.
 			switch(_textAlign) {
 				
 				case ContentAlignment.MiddleLeft:
 				case ContentAlignment.MiddleCenter:
 				case ContentAlignment.MiddleRight:
+					_textRect = new Rectangle(0, (ClientRectangle.Height - (int)sizeStr.Height) / 2, ClientRectangle.Width, (int)sizeStr.Height);
+					break;
 				case ContentAlignment.BottomLeft:
 				case ContentAlignment.BottomCenter:
 				case ContentAlignment.BottomRight:
-					_textRect = new Rectangle(0, (ClientRectangle.Height - (int)sizeStr.Height) / 2, ClientRectangle.Width, (int)sizeStr.Height);
+					_textRect = new Rectangle(0, ClientRectangle.Height - (int)sizeStr.Height, ClientRectangle.Width, (int)sizeStr.Height);
 					break;
 				case ContentAlignment.TopLeft:
 				case ContentAlignment.TopCenter:
@@ -245,6 +248,7 @@ namespace PrineVio {
 				if(components != null) {
 					components.Dispose();
 				}
+				_drawFormat.Dispose();
 			}
 			base.Dispose(disposing);
 		}

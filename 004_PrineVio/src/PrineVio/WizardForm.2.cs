@@ -253,7 +253,7 @@ namespace PrineVio
 					SelectedImageFile=fileList[0].FullName;
 					pictureBoxPreview.Width=150;
 					pictureBoxPreview.Height=150;
-					pictureBoxPreview.Location=new Point(panelPreview.Width/2-50,panelPreview.Height/2-50);
+					pictureBoxPreview.Location=new Point(panelPreview.Width/2-75,panelPreview.Height/2-75);
 					pictureBoxPreview.SizeMode=PictureBoxSizeMode.StretchImage;
 					pictureBoxPreview.Visible=true; 				
 					// Image.FromFile keeps the file open until the image is disposed in

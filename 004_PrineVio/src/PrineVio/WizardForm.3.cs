@@ -299,7 +299,7 @@ namespace PrineVio
                     Gui.Wizard.MsgBoxExt.ShowMyMessagebox(this, message, _resourcemgr.GetString("Titolo"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     e.Page = wpUSERPROD;
                 }
-                else
+                else if (!inputConfCorrect)
                 {
                     // The wizard starts at the first page of sequenza. Each page later locates
                     // itself through getPositionInSequence.

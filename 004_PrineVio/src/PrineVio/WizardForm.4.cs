@@ -94,15 +94,16 @@ namespace PrineVio
 							else if( instrumentPlatform.ToLower(System.Threading.Thread.CurrentThread.CurrentUICulture) != "instrument_009" )
                                 comboBoxCOM.Items.Add(td.i_com);
 						}
-						// If no device is found, the user is warned and sent back to wpTpms1
-						// instead of wpCOM.
-						if(devList.Count > 0)
+						// If no port is offered, the user is warned and sent back to wpTpms1
+						// instead of wpCOM, undoing the step forward.
+						if(comboBoxCOM.Items.Count > 0)
 							comboBoxCOM.Text = comboBoxCOM.Items[0].ToString();
 						else
                         {
 							string MsgBox7 = _resourcemgr.GetString("wizard_message7");
 							MsgBoxExt.ShowMyMessagebox(this, MsgBox7, _resourcemgr.GetString("Titolo"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 							e.Page = wpTpms1;
+							configCorrente--;
 						}
 					}
                     
@@ -154,13 +155,16 @@ namespace PrineVio
 					
 				}
 				// For BT products the result of setXMLcom picks the page: true goes on to wpEND,
-				// false goes back to wpTpms1.
+				// false goes back to wpTpms1, undoing the step forward.
 				if(idProdMgr.isBT(str1))
 				{
 					if(isTPMSinBT)
 						e.Page = wpEND;
 					else
+					{
 						e.Page = wpTpms1;
+						configCorrente--;
+					}
 				}
                 // Back from wpFine returns to wpTpms1, not wpTpms3.
                 PageBackFromWpFine = wpTpms1;

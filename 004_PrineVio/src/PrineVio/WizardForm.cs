@@ -126,7 +126,8 @@ namespace PrineVio
                 Log.writeLog("chiama LoadLangFromXML() returned -> " + defaultLang);
                 if (defaultLang == "")
                 {
-                    Application.Exit();
+                    // No message loop runs yet, so Application.Exit would not end the program.
+                    Environment.Exit(0);
                 }
             }
 
@@ -149,7 +150,7 @@ namespace PrineVio
 
             if (defaultLang == "")
             {
-                Application.Exit();
+                Environment.Exit(0);
                 
             }
 

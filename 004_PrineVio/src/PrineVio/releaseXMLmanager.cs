@@ -100,25 +100,23 @@ namespace PrineVio
 
         /// <summary>
         /// True when no module was counted and the instrument is instrument_011, or when exactly
-        /// one was counted and the instrument's comunication element has a non-empty com.
-        /// instrument_018 is looked up as instrument_011. This assumes an instrument is selected
-        /// and its comunication element exists.
+        /// one was counted and the instrument's comunication element has a non-empty com. The
+        /// ticked modules with a com are counted; instrument_018 is looked up as instrument_011.
+        /// This assumes an instrument is selected and its comunication element exists.
         /// </summary>
         public bool comFissa(productImg[] ProdList, productImg[] ModList, string xpathParziale)
         {
             string instrument = getSelectedInstrument(ProdList);
             int count = 0;
 
+            if (instrument.ToLower(Thread.CurrentThread.CurrentUICulture) == "instrument_018")
+                instrument = "instrument_011";
+            string newXpath = "//products/product[@id=\"" + instrument + "\"]/" + xpathParziale;
             for (int i = 0; i < ModList.Length; i++)
             {
-                if (instrument.ToLower(Thread.CurrentThread.CurrentUICulture) == "instrument_018")
-                {
-                    instrument = "instrument_011";
-                    string newXpath = "//products/product[@id=\"" + instrument + "\"]/" + xpathParziale;
-                    string name = ModList[i].getProductID();
-                    if (ModList[i].isSelected() && isComModule(name, newXpath))
-                        count++;
-                }
+                string name = ModList[i].getProductID();
+                if (ModList[i].isSelected() && isComModule(name, newXpath))
+                    count++;
             }
 
             bool testBlu = parent.releaseXML.SelectSingleNode("//products/product[@id=\"" + instrument + "\"]/comunication").Attributes["com"].InnerText != "";

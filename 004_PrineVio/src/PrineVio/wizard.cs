@@ -79,6 +79,7 @@ namespace PrineVio
 			}
 			catch(Exception ex)
 			{
+				this.Visible = true;
 				Gui.Wizard.MsgBoxExt.ShowMyMessagebox(this, clientManager.StartInfo.FileName	 + ": " +ex.Message,	  _resourcemgr.GetString("msgBox_message10") ,	MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
@@ -782,7 +783,7 @@ static public bool blu = false;
 				{
 					if(currentLogo == (int)logo.BRISATOR)
 					{
-						myBrush=  new SolidBrush(Color.Black);
+						myBrush=  Brushes.Black;
 						backgroundColor = Color.White;
 					}
 					else
@@ -790,7 +791,7 @@ static public bool blu = false;
 						myBrush = Brushes.Black;
 						backgroundColor= Theme.Instance().GetColor(LIST_COLOR.WF_BTQUIKCLICK_BKG);
 					}
-					g.FillRectangle(new SolidBrush(backgroundColor), e.Bounds );
+					using (SolidBrush back = new SolidBrush(backgroundColor)) g.FillRectangle(back, e.Bounds);
 					e.Graphics.DrawString(((ComboBox)sender).Items[e.Index].ToString(),	e.Font, myBrush, r, StringFormat.GenericDefault);
 				}
 				else{
@@ -805,13 +806,13 @@ static public bool blu = false;
 						backgroundColor= Color.White;
 					}
 
-					g.FillRectangle(new SolidBrush(backgroundColor), e.Bounds);
+					using (SolidBrush back = new SolidBrush(backgroundColor)) g.FillRectangle(back, e.Bounds);
 					e.Graphics.DrawString(((ComboBox)sender).Items[e.Index].ToString(),	e.Font, myBrush , r, StringFormat.GenericDefault);
 				}
 			}
 			else {
 				backgroundColor= Theme.Instance().GetColor(LIST_COLOR.WF_BTQUIKCLICK_BKG);
-				g.FillRectangle(new SolidBrush(backgroundColor), e.Bounds);
+				using (SolidBrush back = new SolidBrush(backgroundColor)) g.FillRectangle(back, e.Bounds);
 			}
 			
 			e.DrawFocusRectangle();
@@ -845,6 +846,7 @@ static public bool blu = false;
 				}
 			}
 		
+			g.Dispose();
 			senderComboBox.DropDownWidth = width + 5;
 		}
 
@@ -854,6 +856,7 @@ static public bool blu = false;
 			// re-centre it. After it closes, it is cleared so those messages skip it.
 			fOperator = new InsertOperatorForm(this);
 			fOperator.ShowDialog();
+			fOperator.Dispose();
 			fOperator = null;
 		}
 

@@ -39,43 +39,50 @@ namespace Gui.Wizard
             // first: a 45-pixel button with a 13-pixel line gives 22 - 6.5 - 1 = 14.5.
             SizeF size = pevent.Graphics.MeasureString(this.Text, this.Font);
             Graphics g = pevent.Graphics;
+            SolidBrush back = new SolidBrush(this.BackColor), fore = new SolidBrush(this.ForeColor);
 
             if (isEsc)
             {
-                g.FillRectangle(new SolidBrush(this.BackColor), r);
+                g.FillRectangle(back, r);
                 // Images sit 5 pixels from the left, or at x = 115 for the ar-AE, fa-IR and he-IL
                 // UI cultures. They are centred one pixel low: a 32-pixel image in a 45-pixel
-                // button lands at (45 - 32) / 2 + 1 = 7.
-                if (Thread.CurrentThread.CurrentUICulture.Name == "ar-AE" || Thread.CurrentThread.CurrentUICulture.Name == "fa-IR" || Thread.CurrentThread.CurrentUICulture.Name == "he-IL")
+                // button lands at (45 - 32) / 2 + 1 = 7. Without an image only the text is drawn.
+                if (this.Image != null)
                 {
-                    //9 char per interiore dx
-                    //115 dx
-                    g.DrawImage(this.Image, new Point(115, ((r.Height - this.Image.Height) / 2) + 1));
+                    if (Thread.CurrentThread.CurrentUICulture.Name == "ar-AE" || Thread.CurrentThread.CurrentUICulture.Name == "fa-IR" || Thread.CurrentThread.CurrentUICulture.Name == "he-IL")
+                    {
+                        //9 char per interiore dx
+                        //115 dx
+                        g.DrawImage(this.Image, new Point(115, ((r.Height - this.Image.Height) / 2) + 1));
+                    }
+                    else {
+                        g.DrawImage(this.Image, new Point(5, ((r.Height - this.Image.Height) / 2) + 1));
+                    }
                 }
-                else {
-                    g.DrawImage(this.Image, new Point(5, ((r.Height - this.Image.Height) / 2) + 1));
-                }
-                g.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new PointF(3, ((r.Height / 2) - (size.Height / 2) - 1)));
+                g.DrawString(this.Text, this.Font, fore, new PointF(3, ((r.Height / 2) - (size.Height / 2) - 1)));
 
             }
-            g.FillRectangle(new SolidBrush(this.BackColor), r);
-            // When disabled, the left-to-right layout draws ImageDisabled instead of Image. It
-            // must be set on any such button that can be disabled.
+            g.FillRectangle(back, r);
+            // When disabled, the left-to-right layout draws ImageDisabled instead of Image; a
+            // button without either image shows only its text.
             if (!this.Enabled)
             {
-                g.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new PointF(3, ((r.Height / 2) - (size.Height / 2) - 1)));
-                if (Thread.CurrentThread.CurrentUICulture.Name == "ar-AE" || Thread.CurrentThread.CurrentUICulture.Name == "fa-IR" || Thread.CurrentThread.CurrentUICulture.Name == "he-IL")
+                g.DrawString(this.Text, this.Font, fore, new PointF(3, ((r.Height / 2) - (size.Height / 2) - 1)));
+                if (this.Image != null)
                 {
-                    //9 char per interiore dx
-                    //115 dx
-                    g.DrawImage(this.Image, new Point(115, ((r.Height - this.Image.Height) / 2) + 1));
-                }
-                else {
-                    g.DrawImage(this.imageDisabled, new Point(5, ((r.Height - this.Image.Height) / 2) + 1));
+                    if (Thread.CurrentThread.CurrentUICulture.Name == "ar-AE" || Thread.CurrentThread.CurrentUICulture.Name == "fa-IR" || Thread.CurrentThread.CurrentUICulture.Name == "he-IL")
+                    {
+                        //9 char per interiore dx
+                        //115 dx
+                        g.DrawImage(this.Image, new Point(115, ((r.Height - this.Image.Height) / 2) + 1));
+                    }
+                    else if (this.imageDisabled != null) {
+                        g.DrawImage(this.imageDisabled, new Point(5, ((r.Height - this.Image.Height) / 2) + 1));
+                    }
                 }
             }
             else {
-                g.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new PointF(3, ((r.Height / 2) - (size.Height / 2) - 1)));
+                g.DrawString(this.Text, this.Font, fore, new PointF(3, ((r.Height / 2) - (size.Height / 2) - 1)));
                 // An enabled button may have no image, and then only the text is drawn.
                 if (this.Image != null)
                 {
@@ -93,6 +100,8 @@ namespace Gui.Wizard
             // The escape button is drawn without the white one-pixel border.
             if (!isEsc)
                 ControlPaint.DrawBorder(g, r, Color.FromArgb(255, 255, 255), ButtonBorderStyle.Solid);
+            back.Dispose();
+            fore.Dispose();
         }
 
         /// <summary>

@@ -79,8 +79,8 @@ namespace Gui.Wizard
 			//recupero la risorsa dove ho gli elementi da stampare a video 
 			_resourcemgr = new System.Resources.ResourceManager("PrineVio.Wizard",System.Reflection.Assembly.GetExecutingAssembly());
 
-			// SystemEvents keeps this handler attached until it is removed, so the box recentres
-			// whenever the display resolution changes.
+			// SystemEvents keeps this handler attached until Dispose removes it, so the box
+			// recentres whenever the display resolution changes.
 			Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new System.EventHandler(this.displaySettingsChanged);
 
 			
@@ -153,12 +153,15 @@ namespace Gui.Wizard
 		#region *MessageBoxShow*
 
 		/// <summary>
-		/// Blocks until the box closes, then returns the shared static result.
+		/// Blocks until the box closes, then disposes it and returns the shared static result.
 		/// </summary>
 		public static System.Windows.Forms.DialogResult ShowMyMsgBox(System.Windows.Forms.IWin32Window owner, System.String caption, System.String text, System.Windows.Forms.MessageBoxButtons buttons, System.Windows.Forms.MessageBoxIcon icon, defaultButtons defaultButton)
 		{
 			MyMsgBox _myMessageBox = new MyMsgBox(owner, caption, text, buttons, icon, defaultButton);
+			// A box closed by the hardware button leaves None, not an earlier box's answer.
+			drReturn = DialogResult.None;
 			_myMessageBox.ShowMsg();
+			_myMessageBox.Dispose();
 
 			return drReturn;
 		}
@@ -542,8 +545,7 @@ namespace Gui.Wizard
 				}
 			}
 
-			// Closes the box without touching drReturn, so the caller gets whatever value the last
-			// button press left there.
+			// Closes the box without touching drReturn, so the caller gets None.
 			if (m.Msg == messageHwButton)
 			{
 				this.Close();
@@ -636,6 +638,11 @@ namespace Gui.Wizard
 			if(disposing && components != null)
 			{
 				components.Dispose();
+			}
+			if(disposing)
+			{
+				Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new System.EventHandler(this.displaySettingsChanged);
+				immagini.ForEach(delegate(System.Drawing.Image image) { image.Dispose(); });
 			}
 			base.Dispose(disposing);
 		}

@@ -80,6 +80,7 @@ namespace PrineVio.Controls
 				{
 					components.Dispose();
 				}
+				SystemEvents.DisplaySettingsChanged -= new EventHandler(displaySettingsChanged);
 			}
 			base.Dispose( disposing );
 		}
@@ -439,6 +440,8 @@ namespace PrineVio.Controls
 					// The folder is kept separately because the list box holds bare file names.
 					// getSelectedImg and the OK handler join the two.
 					selectedPathImage = getFullPath(node_current);
+					// A picture chosen in another folder is no longer chosen.
+					selectedImage = "";
 					string[] allSystemFile = Directory.GetFiles(getFullPath(node_current));
 					string systemNameFile = "";
 
@@ -587,6 +590,9 @@ namespace PrineVio.Controls
 					// The thumbnail is sized to the picture box. ThumbnailCallback always returns
 					// false, so generation is never aborted.
 					System.Drawing.Image imob = myBitmap.GetThumbnailImage(pictureBoxPreview.Width, pictureBoxPreview.Height, takeCallBack , IntPtr.Zero);
+					myBitmap.Dispose();
+					if (pictureBoxPreview.Image != null)
+						pictureBoxPreview.Image.Dispose();
 					pictureBoxPreview.Image = imob;
 				}
 				catch
@@ -635,7 +641,9 @@ namespace PrineVio.Controls
 			{
 				if (File.Exists(FileName)) 
 				{ 
-					Bitmap bmp = (Bitmap) System.Drawing.Image.FromFile(FileName).Clone() ;
+					System.Drawing.Image source = System.Drawing.Image.FromFile(FileName);
+					Bitmap bmp = (Bitmap) source.Clone() ;
+					source.Dispose();
 
 					Log.writeLog("Clonazione img = " + FileName);
 
@@ -646,6 +654,7 @@ namespace PrineVio.Controls
 						// The clone's RawFormat is used so the resized file is encoded in the
 						// source format, matching the extension given to NewFileName.
 						newBitMap.Save(NewFileName, bmp.RawFormat);
+						newBitMap.Dispose();
 					
 						if (!File.Exists(NewFileName))
 							Log.writeLog("Immagine ridimensionata non salavata: " + NewFileName);
@@ -659,6 +668,7 @@ namespace PrineVio.Controls
 						// original size.
 						bmp.Save(NewFileName, bmp.RawFormat);
 					}
+					bmp.Dispose();
 				}
 			} 
 			catch (Exception ex) 

@@ -30,7 +30,7 @@ namespace PrineVio.Controls
 			InitializeComponent();
 			
 			// CenterScreen only positions the form when it first opens. This handler re-centres it
-			// on the primary screen whenever the resolution or monitor layout changes.
+			// on the primary screen whenever the resolution or monitor layout changes, until Dispose.
 			SystemEvents.DisplaySettingsChanged += displaySettingsChanged;
 		}
 		
@@ -54,6 +54,7 @@ namespace PrineVio.Controls
 				if (components != null) {
 					components.Dispose();
 				}
+				SystemEvents.DisplaySettingsChanged -= displaySettingsChanged;
 			}
 			base.Dispose(disposing);
 		}
