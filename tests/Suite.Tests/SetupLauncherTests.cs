@@ -78,6 +78,21 @@ namespace Suite.Tests
                 Assert.False(rows[2].Installed);
                 Assert.Contains("Drivers", boxes);
             }
+
+            // In its message box, Escape answers No to a question and Cancel to a retry.
+            using (System.Windows.Forms.Timer escape = new System.Windows.Forms.Timer { Interval = 500 })
+            {
+                escape.Tick += delegate
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is MsgBoxExt);
+                    // What the form does with an Escape key press.
+                    if (box != null)
+                        typeof(Form).GetMethod("ProcessDialogKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { Keys.Escape });
+                };
+                escape.Start();
+                Assert.Equal(DialogResult.No, MsgBoxExt.ShowMyMessagebox(null, "Go on?", "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question));
+                Assert.Equal(DialogResult.Cancel, MsgBoxExt.ShowMyMessagebox(null, "Try again?", "Error", MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand));
+            }
         }
 
         [Fact]
@@ -97,25 +112,6 @@ namespace Suite.Tests
                 string[] lines = File.ReadAllLines(file);
                 Assert.Equal("§SHUTDOWN_AX3§ 0x0 0x0", lines[0]);
                 Assert.Equal("ExitWindowsEx 0x5 0x0", lines[1]);
-            }
-        }
-
-        [Fact]
-        public void MessageBox_EscapeAnswersNoOrCancel()
-        {
-            using (System.Windows.Forms.Timer escape = new System.Windows.Forms.Timer { Interval = 500 })
-            {
-                escape.Tick += delegate
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is MsgBoxExt);
-                    if (box == null)
-                        return;
-                    box.Activate();
-                    Programs.Exec("xdotool", "key Escape", "/tmp");
-                };
-                escape.Start();
-                Assert.Equal(DialogResult.No, MsgBoxExt.ShowMyMessagebox(null, "Go on?", "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question));
-                Assert.Equal(DialogResult.Cancel, MsgBoxExt.ShowMyMessagebox(null, "Try again?", "Error", MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand));
             }
         }
 
