@@ -356,12 +356,14 @@ namespace SetupLauncher
 			p_updatehaspfw.Start();
 			p_updatehaspfw.WaitForExit();
 
-			_logFile.WriteLine(string.Format("{0} terminato. ExitCode={1}", updatehaspfw.Name, p_updatehaspfw.ExitCode));
+			int exitCode_updatehaspfw = p_updatehaspfw.ExitCode;
+			p_updatehaspfw.Dispose();
+			_logFile.WriteLine(string.Format("{0} terminato. ExitCode={1}", updatehaspfw.Name, exitCode_updatehaspfw));
 
 			// Maps the tool's exit code onto this process's exit code. 0 and 15 (user abort) give
 			// 0. Internal and service errors give 26. Key and update file errors give 500 plus the
 			// code, for example 2 gives 502. Any value not listed falls through and gives -1.
-			switch((UpdateFw_EXIT_CODES)p_updatehaspfw.ExitCode)
+			switch((UpdateFw_EXIT_CODES)exitCode_updatehaspfw)
 			{
 				case UpdateFw_EXIT_CODES.TUTTO_OK:
 				case UpdateFw_EXIT_CODES.PROCEDURA_INTERROTTA_UTENTE:
@@ -383,7 +385,7 @@ namespace SetupLauncher
 				case UpdateFw_EXIT_CODES.AGGIORNAMENTO_NON_SUPPORTATO:
 				case UpdateFw_EXIT_CODES.TROPPE_CHIAVI_HASP_COLLEGATE:
 				case UpdateFw_EXIT_CODES.ERRORE_CONTROLLO_FIRMA_FILE:
-					return 500 + p_updatehaspfw.ExitCode;
+					return 500 + exitCode_updatehaspfw;
 
 			}
 
@@ -512,6 +514,7 @@ namespace SetupLauncher
 				p_msi_uninstall.WaitForExit();
 
 				int exitCode_msi_hasp_uninstall = p_msi_uninstall.ExitCode;
+				p_msi_uninstall.Dispose();
 				_logFile.WriteLine();
 				_logFile.WriteLine(string.Format("Process exit code: {0}",exitCode_msi_hasp_uninstall));
 				_logFile.WriteLine("----------------------------------------------");
@@ -540,6 +543,7 @@ namespace SetupLauncher
 				p_uninstall_drv.WaitForExit();
 
 				int exitCode_uninstall_drv = p_uninstall_drv.ExitCode;
+				p_uninstall_drv.Dispose();
 				_logFile.WriteLine();
 				_logFile.WriteLine(string.Format("Process exit code: {0}",exitCode_uninstall_drv));
 				_logFile.WriteLine("----------------------------------------------");
@@ -578,6 +582,7 @@ namespace SetupLauncher
 				p_VersionInfo.WaitForExit();
 
 				int ver = p_VersionInfo.ExitCode;
+				p_VersionInfo.Dispose();
 				// The helper's exit code holds the version as major*100+minor. For example, 540
 				// becomes 5.40.0.0. A negative exit code makes the Version constructor throw, and
 				// the method then returns 0.0.
@@ -618,6 +623,7 @@ namespace SetupLauncher
 				p_install.WaitForExit();
 
 				exitCode_installdrv = p_install.ExitCode;
+				p_install.Dispose();
 
 				// Keeps only the remainder modulo 65536. For example, 65553 becomes 17. C# keeps
 				// the sign, so a negative code stays negative.

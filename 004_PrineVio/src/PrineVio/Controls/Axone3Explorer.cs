@@ -340,6 +340,7 @@ namespace PrineVio.Controls
 						}
 					}
 				}
+				drivelist.Dispose();
 				// Return cursor to default state
 				this.Cursor = Cursors.Default;
 			}
@@ -527,10 +528,13 @@ namespace PrineVio.Controls
 			try
 			{
 				// Create a query
-				ManagementObjectSearcher driveQuery = new ManagementObjectSearcher("SELECT * From Win32_LogicalDisk ");
-				// Execute the query and retreiving a collection of masageent objects for drives
-				ManagementObjectCollection queryResults=driveQuery.Get();
-				return queryResults;
+				using (ManagementObjectSearcher driveQuery = new ManagementObjectSearcher("SELECT * From Win32_LogicalDisk "))
+				{
+					// Execute the query and retreiving a collection of masageent objects for drives;
+					// the caller disposes it.
+					ManagementObjectCollection queryResults=driveQuery.Get();
+					return queryResults;
+				}
 			}
 			catch (Exception ex) 
 			{
