@@ -65,9 +65,20 @@ namespace Suite.Tests
         }
 
         /// <summary>Presses OK on the dialog in front: Cancel has the focus, Tab moves it to OK.</summary>
-        static void PressOk() { Programs.Exec("xdotool", "key Tab Return", "/tmp"); }
+        static void PressOk() { Press("Tab Return"); }
 
-        static void PressCancel() { Programs.Exec("xdotool", "key Escape", "/tmp"); }
+        static void PressCancel() { Press("Escape"); }
+
+        /// <summary>
+        /// The keys go to the dialog once it shows (its title is the second window named like the main
+        /// one), under the screen's centre where it opens, given the focus first: a window of an earlier
+        /// test may have left the focus nowhere.
+        /// </summary>
+        static void Press(string keys)
+        {
+            Programs.Exec("sh", "-c \"for i in $(seq 100); do [ $(xdotool search --onlyvisible --name 'Manual update' | wc -l) -ge 2 ] && break; sleep 0.2; done; sleep 0.5; "
+                + "xdotool mousemove 640 512; xdotool windowfocus $(xdotool getmouselocation --shell | sed -n s/WINDOW=//p); xdotool key " + keys + "\"", "/tmp");
+        }
 
         System.Threading.Tasks.Task<(int Code, string Output)> Start(string args)
         {
