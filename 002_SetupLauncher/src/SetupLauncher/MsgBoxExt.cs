@@ -320,6 +320,17 @@ namespace SetupLauncher
 			return pnl;
 		}
 
+		/// <summary>
+		/// The six theme images are loaded from their files, which stay locked until they are
+		/// disposed.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				immagini.ForEach(delegate(Image image) { image.Dispose(); });
+			base.Dispose(disposing);
+		}
+
 		private void InitForm()
 		{
 			InitializeComponent();
@@ -372,7 +383,6 @@ namespace SetupLauncher
 			{
 				box.Draw(text,caption,icon,paraBTN,defaultButton);
 				box.ShowMsg();
-				box.immagini.ForEach(delegate(Image image) { image.Dispose(); });
 				return box.ret;
 			}
 		}
