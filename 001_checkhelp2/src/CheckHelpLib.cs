@@ -48,18 +48,18 @@ namespace checkhelp2
         {
 			List<Manual> manual_list = new List<Manual>();
 
-            string jalvefenDocInstallDir = Path.Combine(Program.brandyLiteVariable.BRAND_Current_DataDir_Paths.Lang, "doc");
+            string jalvefenDocDataDir = Path.Combine(Program.brandyLiteVariable.BRAND_Current_DataDir_Paths.Lang, "doc");
 
-            if (!Directory.Exists(jalvefenDocInstallDir))
+            if (!Directory.Exists(jalvefenDocDataDir))
             {
-                Directory.CreateDirectory(jalvefenDocInstallDir);
+                Directory.CreateDirectory(jalvefenDocDataDir);
 
                 System.Threading.Thread.Sleep(100);
             }
 
             string actual_manuals_pattern = string.Format(manuals_search_pattern, lang, ralmetec4_code);
 
-            string[] manual_name_list = Directory.GetFiles(jalvefenDocInstallDir,
+            string[] manual_name_list = Directory.GetFiles(jalvefenDocDataDir,
                 actual_manuals_pattern);
 
             foreach (string manual_name in manual_name_list)

@@ -85,7 +85,7 @@ namespace checkhelp2
                 FtpWebResponse _ftp_webresponse_connect = (FtpWebResponse)_ftp_webrequest_connect.GetResponse();
                 // StatusDescription holds the reply code followed by its text, and that leading
                 // code is checked in ConfigureDownload.
-                connection_status = _ftp_webresponse_connect.StatusDescription.ToString();
+                connection_status = _ftp_webresponse_connect.StatusDescription;
                 _ftp_webresponse_connect.Close();
                 Program.log_tracer.Trace_Information(connection_status);
 
@@ -316,7 +316,7 @@ namespace checkhelp2
             {
                 // This runs synchronously on the worker thread, and any exception it raises is
                 // logged and turns into false.
-                e.Result = DownloadManualsAsync(output_dir, download_list_LANG, download_list_LANG2);
+                e.Result = DownloadManuals(output_dir, download_list_LANG, download_list_LANG2);
             }
             catch
             {
@@ -324,7 +324,7 @@ namespace checkhelp2
             }
         }
 
-        private bool DownloadManualsAsync(string output_dir, List<Manual> download_list_LANG, List<Manual> download_list_LANG2)
+        private bool DownloadManuals(string output_dir, List<Manual> download_list_LANG, List<Manual> download_list_LANG2)
         {
             // get total size            
             UInt64 total_size = 0;
@@ -349,8 +349,8 @@ namespace checkhelp2
                 {
                     download_list_LANG.ForEach(delegate(Manual m)
                     {
-                        UriBuilder maunal_Uri = new UriBuilder(Path.Combine(this._Ftp_requestUriString, m.ManualName));
-                        FtpWebRequest _Ftp_download_request = (FtpWebRequest)WebRequest.Create(maunal_Uri.Uri);
+                        UriBuilder manual_Uri = new UriBuilder(Path.Combine(this._Ftp_requestUriString, m.ManualName));
+                        FtpWebRequest _Ftp_download_request = (FtpWebRequest)WebRequest.Create(manual_Uri.Uri);
                         _Ftp_download_request.Proxy = null;
                         _Ftp_download_request.Method = "RETR";
                         _Ftp_download_request.Credentials = new NetworkCredential(this._Ftp_userName, this._Ftp_password);
@@ -417,8 +417,8 @@ namespace checkhelp2
                 {
                     download_list_LANG2.ForEach(delegate(Manual m)
                     {
-                        UriBuilder maunal_Uri = new UriBuilder(Path.Combine(this._Ftp_requestUriString, m.ManualName));
-                        FtpWebRequest _Ftp_download_request = (FtpWebRequest)WebRequest.Create(maunal_Uri.Uri);
+                        UriBuilder manual_Uri = new UriBuilder(Path.Combine(this._Ftp_requestUriString, m.ManualName));
+                        FtpWebRequest _Ftp_download_request = (FtpWebRequest)WebRequest.Create(manual_Uri.Uri);
                         _Ftp_download_request.Proxy = null;
                         _Ftp_download_request.Method = "RETR";
                         _Ftp_download_request.Credentials = new NetworkCredential(this._Ftp_userName, this._Ftp_password);

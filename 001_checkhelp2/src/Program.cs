@@ -35,7 +35,7 @@ namespace checkhelp2
         //external parameters
         public static string g_lang = "";
         public static string g_defaultLang = "";
-        public static int g_ralmetec4CodeStr = -1;
+        public static int g_ralmetec4Code = -1;
         public static uint g_version = 0;
         public static uint g_revision = 0;
         public static bool silentMode = false;
@@ -91,7 +91,7 @@ namespace checkhelp2
                     case "-m":
                         // Convert.ToInt32 throws on a non-numeric value, and nothing here catches
                         // it, so startup fails before the argument check below.
-                        g_ralmetec4CodeStr = Convert.ToInt32(args[++i]);
+                        g_ralmetec4Code = Convert.ToInt32(args[++i]);
                         write_mille = true;
                         continue;
                     case "-v":
@@ -117,11 +117,11 @@ namespace checkhelp2
                 return;
             }
 
-            string szGangName = "25746d3c-293f-4c1e-bd82-732bf540652c";
+            string szSingletonName = "25746d3c-293f-4c1e-bd82-732bf540652c";
             IntPtr hLibSingleInstAPIs_DLL;
             // Only the first instance gets past this check; a second instance falls through and
             // exits without showing anything.
-            if (SingletonJalvefenApplication.SingletonJalvefenApplication.CheckSingletonApplication(szGangName, out hLibSingleInstAPIs_DLL))
+            if (SingletonJalvefenApplication.SingletonJalvefenApplication.CheckSingletonApplication(szSingletonName, out hLibSingleInstAPIs_DLL))
             {
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);

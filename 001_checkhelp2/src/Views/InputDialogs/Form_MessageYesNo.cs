@@ -165,7 +165,7 @@ namespace checkhelp2.Views.InputDialogs
         void form_keyPress(object sender, KeyPressEventArgs e)
         {
             // KeyPreview is on, so Esc reaches here even while a button has focus.
-            if (e.KeyChar == 27) //** 27 = esc
+            if (e.KeyChar == (char)Keys.Escape)
                 OnClose();
         }
 

@@ -70,7 +70,7 @@ namespace checkhelp2.Views.MdiParentform
                 return;
             }
 
-            string code = Program.g_ralmetec4CodeStr.ToString();
+            string code = Program.g_ralmetec4Code.ToString();
             List<Manual> listLang = GetFilesToDownload(Program.g_lang, code);
             List<Manual> listLang2 = GetFilesToDownload(Program.g_defaultLang, code);
             if (listLang.Count + listLang2.Count == 0)
