@@ -71,7 +71,7 @@ namespace CSharpMessaging
 			IntPtr hwnd=(IntPtr)HWND_BROADCAST;
 			IntPtr MessageId= CSHARP_TO_C_MessageId_Stop;
 			if (!IntPtr.Zero.Equals (hwnd))
-				PostMessage( (IntPtr)HWND_BROADCAST,MessageId,0,0);
+				PostMessage(hwnd,MessageId,0,0);
 		}
 
 		/// <summary>
@@ -81,8 +81,7 @@ namespace CSharpMessaging
 		{
 			get 
 			{
-				IntPtr emptyIntPtr=IntPtr.Zero;
-				if (emptyIntPtr.Equals(CSHARP_TO_CMessageId_Shutdown))
+				if (IntPtr.Zero.Equals(CSHARP_TO_CMessageId_Shutdown))
 				{
 					CSHARP_TO_CMessageId_Shutdown = RegisterWindowMessage(MSG_CSHARP_TO_C_Shutdown); 
 				}
@@ -94,8 +93,7 @@ namespace CSharpMessaging
 		{
 			get 
 			{
-				IntPtr emptyIntPtr=IntPtr.Zero;
-				if (emptyIntPtr.Equals(CSHARP_TO_CMessageId_Start))
+				if (IntPtr.Zero.Equals(CSHARP_TO_CMessageId_Start))
 				{
 					CSHARP_TO_CMessageId_Start = RegisterWindowMessage(MSG_CSHARP_TO_C_Start); 
 				}
@@ -108,8 +106,7 @@ namespace CSharpMessaging
 		{
 			get 
 			{
-				IntPtr emptyIntPtr=IntPtr.Zero;
-				if (emptyIntPtr.Equals(CSHARP_TO_CMessageId_Stop))
+				if (IntPtr.Zero.Equals(CSHARP_TO_CMessageId_Stop))
 				{
 					CSHARP_TO_CMessageId_Stop = RegisterWindowMessage(MSG_CSHARP_TO_C_Stop); 
 				}

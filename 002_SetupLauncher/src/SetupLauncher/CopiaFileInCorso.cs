@@ -56,7 +56,7 @@ namespace SetupLauncher
 				lbl_filename.Text = this.current_lbl_filename;
 				// Worked example: 1 of 3 files gives 33.333 and 2 of 4 gives 50. If nfiletocopy is
 				// 0, the double division yields NaN or infinity rather than throwing.
-				double d = (((double)current_progress/(double)nfiletocopy)*100);
+				double d = (((double)current_progress/nfiletocopy)*100);
 				lbl_progress.Text = Convert.ToString(Math.Round(d,3)) + "%";
 				// The bar steps once for every file copied.
 					if (progressBar1.Value == progressBar1.Maximum)
@@ -190,9 +190,9 @@ namespace SetupLauncher
 						System.Threading.Thread.Sleep(10);
 					}
 				}
-				catch(Exception d2)
+				catch(Exception ex)
 				{
-					MessageBox.Show(d2.ToString());
+					MessageBox.Show(ex.ToString());
 				}
 			}
 			// Closed on the UI thread, after the copy or its error.

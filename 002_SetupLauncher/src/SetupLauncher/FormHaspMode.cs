@@ -423,7 +423,7 @@ namespace SetupLauncher
 
 					//Falso o il driver non è installato o ha una versione inferiore alla 5.40 
 					//elimino quello installato con la vecchia procedura
-					UninstallPreviusVersion();
+					UninstallPreviousVersion();
 
 					//Installo il driver
 					InstallNewVersion();
@@ -461,7 +461,7 @@ namespace SetupLauncher
 
 						if(fileVersionSetup < fileVersionDriverAggiornamento )
 						{
-							UninstallPreviusVersion();
+							UninstallPreviousVersion();
 							InstallNewVersion();
 						}
 						else
@@ -493,7 +493,7 @@ namespace SetupLauncher
 
 
 
-		private void UninstallPreviusVersion()
+		private void UninstallPreviousVersion()
 		{
 			if(!isEmbedded())
 			{
@@ -755,11 +755,11 @@ namespace SetupLauncher
 				ManagementObjectCollection moc2 = wiSearcher2.Get();
 
 
-				bool condizione1 =(moc1.Count > 0) ? true : false;
-				bool condizione2 =(moc2.Count > 0)? true : false;
+				bool condizione1 = moc1.Count > 0;
+				bool condizione2 = moc2.Count > 0;
 				// Both a running driver and a matching PnP device are required. If either is
 				// missing, the VID/PID search below gets a second chance.
-				bReturn = (condizione1 && condizione2)? true: false;
+				bReturn = condizione1 && condizione2;
 
 			}
 			catch(Exception ex)
@@ -829,7 +829,7 @@ namespace SetupLauncher
 
 			// The buffer holds 255 characters, so longer values come back truncated. The default
 			// value is returned when the section or key is absent.
-			uint charsWritten = GetPrivateProfileString(section, key, defaultValue, returnBuffer, (uint)returnBuffer.Capacity, iniFilename);
+			GetPrivateProfileString(section, key, defaultValue, returnBuffer, (uint)returnBuffer.Capacity, iniFilename);
 
 			strReturnedKeyValue = returnBuffer.ToString();
 

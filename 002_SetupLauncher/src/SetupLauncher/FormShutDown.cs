@@ -97,20 +97,20 @@ namespace SetupLauncher
 
 		ArrayList availableDrives=new ArrayList();
 
-		string[] _splittedHaspParams = null;
+		string[] _splittedParams = null;
 
 
 		/// <summary>
 		/// Constructor
 		/// </summary>
-		/// <param name="splittedHaspParams"></param>
-		public FormShutDown(string[] splittedHaspParams, Log logFile)
+		/// <param name="splittedParams"></param>
+		public FormShutDown(string[] splittedParams, Log logFile)
 		{
 			//
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
-			_splittedHaspParams = splittedHaspParams;
+			_splittedParams = splittedParams;
 
 			this.logFile = logFile;
 			try
@@ -118,7 +118,7 @@ namespace SetupLauncher
 				// Element 1 must be a numeric culture identifier; any failure here sets exit code
 				// -1 and leaves the designer text and the current culture.
 				_resourcemgr = new ResourceManager("SetupLauncher.SetupLauncherRes",Assembly.GetExecutingAssembly());
-				int langCode = Convert.ToInt32(_splittedHaspParams[1]);
+				int langCode = Convert.ToInt32(_splittedParams[1]);
 				// Set before GetString so that the resource lookup uses this culture.
 				System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(langCode);
 				logFile.WriteLine("current lang code  = " + langCode);

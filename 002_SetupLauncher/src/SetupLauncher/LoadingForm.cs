@@ -54,7 +54,7 @@ namespace SetupLauncher
          if (MainForm.isVistaOrSeven())
          {
             queryCancelAutoPlay = RegisterWindowMessage("QueryCancelAutoPlay");
-            bool bstatus = ChangeWindowMessageFilter(queryCancelAutoPlay, ChangeWindowMessageFilterFlags.Add);
+            ChangeWindowMessageFilter(queryCancelAutoPlay, ChangeWindowMessageFilterFlags.Add);
          }
         }
 

@@ -93,7 +93,7 @@ namespace SetupLauncher
         void LoadSetups()
         {
             string file = SetupsFile();
-            XmlConvertex convert = new XmlConvertex();
+            XmlConverter convert = new XmlConverter();
             convert.ANSItoUTF8(file);
             convert.ReplaceFile(file + ".tmp", file);
             XmlDocument setups = new XmlDocument();

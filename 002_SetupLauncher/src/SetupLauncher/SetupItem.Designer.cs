@@ -84,7 +84,7 @@ namespace SetupLauncher
             this.buttonAvvia.TabIndex = 4;
             this.buttonAvvia.UseVisualStyleBackColor = false;
             this.buttonAvvia.Visible = false;
-            this.buttonAvvia.Click += new System.EventHandler(this.button1_Click);
+            this.buttonAvvia.Click += new System.EventHandler(this.buttonAvvia_Click);
             // 
             // SetupItem
             // 

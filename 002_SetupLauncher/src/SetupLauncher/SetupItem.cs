@@ -156,7 +156,7 @@ namespace SetupLauncher
 		{ buttonAvvia.Enabled = enable; }
 
 		// CLICK SUL BUTTON
-		private void button1_Click(object sender, System.EventArgs e)
+		private void buttonAvvia_Click(object sender, System.EventArgs e)
 		{
 			if (avviaApplicazione != null)
 			{

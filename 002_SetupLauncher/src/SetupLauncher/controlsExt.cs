@@ -140,13 +140,13 @@ namespace SetupLauncher
 
                     m_log.WriteLine("##########    CloseMainWindow Found, WHndButton=" + WHndButton);
 
-                    User32.SendMessage(WHndButton, User32.TCM_SETCURFOCUS, (int)User32.IDOK, IntPtr.Zero);
+                    User32.SendMessage(WHndButton, User32.TCM_SETCURFOCUS, User32.IDOK, IntPtr.Zero);
                     m_log.WriteLine("##########    User32.SendMessage TCM_SETCURFOCUS");
 
-                    User32.SendMessage(WHndButton, User32.WM_LBUTTONDOWN, (int)User32.IDOK, IntPtr.Zero);
+                    User32.SendMessage(WHndButton, User32.WM_LBUTTONDOWN, User32.IDOK, IntPtr.Zero);
                     m_log.WriteLine("##########    User32.SendMessage WM_LBUTTONDOWN");
 
-                    User32.SendMessage(WHndButton, User32.WM_LBUTTONUP, (int)User32.IDOK, IntPtr.Zero);
+                    User32.SendMessage(WHndButton, User32.WM_LBUTTONUP, User32.IDOK, IntPtr.Zero);
                     m_log.WriteLine("##########    User32.SendMessage WM_LBUTTONUP");
 
                     // True means the messages were sent, not that the dialog closed.

@@ -2,10 +2,10 @@ using System;
 
 namespace ConvertToUTF8
 {
-    public class XmlConvertex
+    public class XmlConverter
     {
         #region Constructors
-        public XmlConvertex()
+        public XmlConverter()
         {
         }
         #endregion
