@@ -43,7 +43,7 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
                         return (int)InstallerReturnValues.MACHINENAME_EQUALSTO_USERNAME;
 
                     int result = installer.InstallLocalDB();
-                    if (result == -9)
+                    if (result == (int)InstallerReturnValues.SQL_LOCALDB_INSTALLER_NOT_FOUND)
                         return (int)InstallerReturnValues.SQL_LOCALDB_INSTALLER_NOT_FOUND;
                     if (result != 0 && result != 3010)
                         return (int)InstallerReturnValues.INSTALLATION_ERROR;

@@ -121,7 +121,8 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
         }
 
         /// <summary>
-        /// Runs the LocalDB installer passively and waits for it. A missing installer returns -9.
+        /// Runs the LocalDB installer passively and waits for it. A missing installer returns
+        /// SQL_LOCALDB_INSTALLER_NOT_FOUND.
         /// Any other result is the installer's own exit code.
         /// </summary>
         public int InstallLocalDB()
@@ -134,7 +135,7 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
             {
                 Program.WriteDebug("Could not find '" + PathManager.SqlLocalDbInstaller + "'", false, 1000);
                 _log.WriteToLog("Could not find '" + PathManager.SqlLocalDbInstaller + "'");
-                return -9;
+                return (int)InstallerReturnValues.SQL_LOCALDB_INSTALLER_NOT_FOUND;
             }
             string args = "/passive IACCEPTSQLLOCALDBLICENSETERMS=YES";
             _log.WriteToLog("Starting '" + PathManager.SqlLocalDbInstaller + "'. Args: " + args);
@@ -241,10 +242,9 @@ namespace Jalvefen.Windows.RALMETEC4.SqlExpressConfigurator
             }
             Dictionary<DbType, string> dbFileNames = _loadDBFileNames();
             bool allAttached = true;
-            foreach (string d in dbFileNames.Values)
+            foreach (string dbFilePath in dbFileNames.Values)
             {
-                string dbFilePath = d;
-                string dbName = Path.GetFileNameWithoutExtension(d);
+                string dbName = Path.GetFileNameWithoutExtension(dbFilePath);
                 // The database name is the file name without extension. For example
                 // "123.primary.JALVEFEN.mdf" attaches as "123.primary.JALVEFEN".
                 if (!_attachDB(dbName, dbFilePath))
