@@ -6,9 +6,9 @@ namespace PrineVio
 {
     /// <summary>
     /// The category pages after product selection, on the pattern of the autodiagnosis ones in
-    /// WizardForm.3.cs: page 1 picks the instrument, page 2 its modules (skipped when skipModuli
-    /// says so), page 3 the communication; then wpCOM for a serial or USB link, and wpEND, which
-    /// leads to the next category of sequenza or to wpFine.
+    /// WizardForm.ProductsAndAutodiagnosis.cs: page 1 picks the instrument, page 2 its modules
+    /// (skipped when skipModuli says so), page 3 the communication; then wpCOM for a serial or USB
+    /// link, and wpEND, which leads to the next category of sequenza or to wpFine.
     /// </summary>
     public partial class WizardForm
     {
@@ -544,7 +544,7 @@ namespace PrineVio
 
         #endregion
 
-        #region TPMS 1-2 (page 3 is in WizardForm.4.cs)
+        #region TPMS 1-2 (page 3 is in WizardForm.TpmsComAndEndPages.cs)
 
         private void wpTpms1_Enter(object sender, EventArgs e)
         {
