@@ -153,7 +153,7 @@ namespace PrineVio
 
         private void wpMISURE3_CloseFromBack(object sender, PageEventArgs e)
         {
-            e.Page = releaseManager.skipModuli(misureConf.selectedInstrument.getProductID()) ? (WizardPage)wpMISURE1 : wpMISURE2;
+            e.Page = releaseManager.skipModuli(misureConf.selectedInstrument.getProductID()) ? wpMISURE1 : wpMISURE2;
         }
 
         private void wpMISURE3_CloseFromNext(object sender, PageEventArgs e)
@@ -213,14 +213,14 @@ namespace PrineVio
             Log.writeLog("wpSignal1_CloseFromNext");
             if (!validPage(wpSignal1, e))
                 return;
-            generatoereSegnaliConf.setXMLinstrument();
-            string instrument = generatoereSegnaliConf.selectedInstrument.getProductID();
-            generatoereSegnaliConf.GraficaStep2(wpSignal2, instrument);
+            generatoreSegnaliConf.setXMLinstrument();
+            string instrument = generatoreSegnaliConf.selectedInstrument.getProductID();
+            generatoreSegnaliConf.GraficaStep2(wpSignal2, instrument);
             if (!releaseManager.skipModuli(instrument))
                 e.Page = wpSignal2;
             else
             {
-                generatoereSegnaliConf.setXMLmodules();
+                generatoreSegnaliConf.setXMLmodules();
                 signalComStep(e, wpSignal1, instrument);
             }
             saveCfgWizardXML();
@@ -236,19 +236,19 @@ namespace PrineVio
             Log.writeLog("wpSignal2_CloseFromNext");
             if (!validPage(wpSignal2, e))
                 return;
-            generatoereSegnaliConf.setXMLmodules();
+            generatoreSegnaliConf.setXMLmodules();
             saveCfgWizardXML();
-            signalComStep(e, wpSignal2, generatoereSegnaliConf.selectedInstrument.getProductID());
+            signalComStep(e, wpSignal2, generatoreSegnaliConf.selectedInstrument.getProductID());
         }
 
         private void signalComStep(PageEventArgs e, WizardPage from, string instrument)
         {
             if (releaseManager.comFissa(listPanelSignal1, listPanelSignal2, "/signgen/modules/module"))
             {
-                generatoereSegnaliConf.setXMLfixedCom(instrument, instrument);
+                generatoreSegnaliConf.setXMLfixedCom(instrument, instrument);
                 endCategory(e, from, wpSignal1, "wpSignal2_Label_Titolo", "wpInizio_Label_nome_SIGNAL", null, null, null, instrument);
             }
-            else if (generatoereSegnaliConf.GraficaStep3(instrument) > 0)
+            else if (generatoreSegnaliConf.GraficaStep3(instrument) > 0)
                 e.Page = wpSignal3;
             else
                 endCategory(e, from, wpSignal1, "wpSignal2_Label_Titolo", "wpInizio_Label_nome_SIGNAL", null, null, null, instrument);
@@ -256,7 +256,7 @@ namespace PrineVio
 
         private void wpSignal3_CloseFromBack(object sender, PageEventArgs e)
         {
-            e.Page = releaseManager.skipModuli(generatoereSegnaliConf.selectedInstrument.getProductID()) ? (WizardPage)wpSignal1 : wpSignal2;
+            e.Page = releaseManager.skipModuli(generatoreSegnaliConf.selectedInstrument.getProductID()) ? wpSignal1 : wpSignal2;
         }
 
         private void wpSignal3_CloseFromNext(object sender, PageEventArgs e)
@@ -264,9 +264,9 @@ namespace PrineVio
             Log.writeLog("wpSignal3_CloseFromNext");
             if (!validPage(wpSignal3, e))
                 return;
-            string instrument = generatoereSegnaliConf.selectedInstrument.getProductID();
+            string instrument = generatoreSegnaliConf.selectedInstrument.getProductID();
             productImg comType = getSelectedItem(listPanelSignal3);
-            generatoereSegnaliConf.setXMLcom(comType, instrument);
+            generatoreSegnaliConf.setXMLcom(comType, instrument);
             endCategory(e, wpSignal3, wpSignal1, "wpSignal2_Label_Titolo", "wpInizio_Label_nome_SIGNAL",
                 "//signgen/comType", "//signgen/product", comType, instrument);
         }
@@ -391,12 +391,12 @@ namespace PrineVio
 
         private void wpBATT3_CloseFromBack(object sender, PageEventArgs e)
         {
-            e.Page = releaseManager.skipModuli(getSelectedItem(listPanelBatt1).getProductID()) ? (WizardPage)wpBATT1 : wpBATT2;
+            e.Page = releaseManager.skipModuli(getSelectedItem(listPanelBatt1).getProductID()) ? wpBATT1 : wpBATT2;
         }
 
         private void wpTNET3_CloseFromBack(object sender, PageEventArgs e)
         {
-            e.Page = releaseManager.skipModuli(getSelectedItem(listPanelTnet1).getProductID()) ? (WizardPage)wpTNET1 : wpTNET2;
+            e.Page = releaseManager.skipModuli(getSelectedItem(listPanelTnet1).getProductID()) ? wpTNET1 : wpTNET2;
         }
 
         /// <summary>Battery (isBatt) and network tester share AvvRicaricaConf and these steps.</summary>
@@ -527,7 +527,7 @@ namespace PrineVio
 
         private void wpRC3_3_CloseFromBack(object sender, PageEventArgs e)
         {
-            e.Page = releaseManager.skipModuli(getSelectedItem(listPanelRC3_1).getProductID()) ? (WizardPage)wpRC3_1 : wpRC3_2;
+            e.Page = releaseManager.skipModuli(getSelectedItem(listPanelRC3_1).getProductID()) ? wpRC3_1 : wpRC3_2;
         }
 
         private void wpRC3_3_CloseFromNext(object sender, PageEventArgs e)

@@ -1218,7 +1218,7 @@ namespace PrineVio
       this.wpCOM.Leave += new System.EventHandler(this.wpCOM_Leave);
       this.comboBoxCOM.SelectedIndexChanged += new System.EventHandler(this.comboBoxCOM_SelectedIndexChanged);
       this.comboBoxCOM.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.comboBoxCOM_DrawItem);
-      this.buttonCercaCOM.Click += new System.EventHandler(this.buttonCercaCOM_ClicK);
+      this.buttonCercaCOM.Click += new System.EventHandler(this.buttonCercaCOM_Click);
       this.wpFine.Enter += new System.EventHandler(this.wpFine_Enter);
       this.wpFine.CloseFromBack += new Gui.Wizard.PageEventHandler(this.wpFine_CloseFromBack);
       this.wpFine.CloseFromNext += new Gui.Wizard.PageEventHandler(this.wpFine_CloseFromNext);

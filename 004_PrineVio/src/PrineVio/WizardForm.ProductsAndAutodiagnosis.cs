@@ -115,8 +115,8 @@ namespace PrineVio
                 {
                     Log.writeLog("Configurazione da quick menu: ck signal checked");
                     sequenza.Add(wpSignal1);
-                    generatoereSegnaliConf = new GeneratoreSegnaliConf(this);
-                    generatoereSegnaliConf.GraficaStep1();
+                    generatoreSegnaliConf = new GeneratoreSegnaliConf(this);
+                    generatoreSegnaliConf.GraficaStep1();
                     //Se non ci sono prodotti Signal_OK presenti chiedo di resettare il choice!
                     bool found = false;
                     foreach (productImg p in this.listPanelSignal1)
@@ -407,8 +407,8 @@ namespace PrineVio
                 if (found_S)
                 {
                     sequenza.Add(wpSignal1);
-                    generatoereSegnaliConf = new GeneratoreSegnaliConf(this);
-                    generatoereSegnaliConf.GraficaStep1();
+                    generatoreSegnaliConf = new GeneratoreSegnaliConf(this);
+                    generatoreSegnaliConf.GraficaStep1();
                 }
                 if (found_M)
                 {

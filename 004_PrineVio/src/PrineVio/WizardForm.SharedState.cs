@@ -73,7 +73,7 @@ namespace PrineVio
       public AutodiaConf autodiaConf;
       public MisureConf misureConf;
       public OscilloConf oscilloConf;
-      public GeneratoreSegnaliConf generatoereSegnaliConf;
+      public GeneratoreSegnaliConf generatoreSegnaliConf;
       public GasTestConf gasConf;
       public AvvRicaricaConf battConf;
       public AvvRicaricaConf tnetConf;

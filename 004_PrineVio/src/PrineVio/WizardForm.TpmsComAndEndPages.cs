@@ -423,7 +423,7 @@ namespace PrineVio
 			// Every selection change is written at once, before Next is pressed.
 			releaseManager.setXMLDeviceCOM(xpathCOM, comboBoxCOM.SelectedItem.ToString());
 		}
-		private void buttonCercaCOM_ClicK(object sender, System.EventArgs e)
+		private void buttonCercaCOM_Click(object sender, System.EventArgs e)
 		{
 			// prendo nome strumento
 			string productName = string.Empty;

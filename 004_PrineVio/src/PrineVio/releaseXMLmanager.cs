@@ -1176,7 +1176,7 @@ namespace PrineVio
             {
                 for (int i = 0; i < size; i++)
                 {
-                    active[i] = ((sActive[i].ToString() == "1") ? true : false);
+                    active[i] = sActive[i].ToString() == "1";
                 }
             }
             catch (Exception e)

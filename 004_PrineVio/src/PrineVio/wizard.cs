@@ -351,8 +351,8 @@ static public bool blu = false;
 			}
 			if(cbxSignal.Checked)
 			{
-				generatoereSegnaliConf = new GeneratoreSegnaliConf(this);
-				generatoereSegnaliConf.eraseConfiguration();
+				generatoreSegnaliConf = new GeneratoreSegnaliConf(this);
+				generatoreSegnaliConf.eraseConfiguration();
 			}
 			if(cbxG.Checked)
 			{
@@ -616,7 +616,7 @@ static public bool blu = false;
 
 			if(!IntPtr.Zero.Equals(messageKeyboardSyseye))
 			{
-				result= PostMessage((IntPtr)HWND_BROADCAST, (uint)messageKeyboardSyseye,1,0);
+				result= PostMessage((IntPtr)HWND_BROADCAST, messageKeyboardSyseye,1,0);
 			
 				if((result).Equals((IntPtr)1))
 					ret = true;
@@ -636,7 +636,7 @@ static public bool blu = false;
 
 			if(!IntPtr.Zero.Equals(messageKeyboardSyseye))
 			{
-				result= PostMessage((IntPtr)HWND_BROADCAST, (uint)messageKeyboardSyseye,0,0);
+				result= PostMessage((IntPtr)HWND_BROADCAST, messageKeyboardSyseye,0,0);
 			
 				if((result).Equals((IntPtr)1))
 					ret = true;
@@ -864,8 +864,8 @@ static public bool blu = false;
 		{
 			string name = cbxOperatore.Text;
 			// An empty or unlisted name is ignored.
-			if (name != "" && cbxOperatore.Items.Contains(((string)name)))
-			     cbxOperatore.Items.Remove((string)name);
+			if (name != "" && cbxOperatore.Items.Contains(name))
+			     cbxOperatore.Items.Remove(name);
 		}
 
 

@@ -43,7 +43,7 @@ namespace Gui.Wizard
         }
         public int IndexOf(WizardPage value)
         {
-            return List.IndexOf((object)value);
+            return List.IndexOf(value);
         }
         public void Insert(int index, WizardPage value)
         {

@@ -187,9 +187,9 @@ namespace PrineVio.Controls
             resources.ApplyResources(this.buttonCancel, "buttonCancel");
             this.buttonCancel.ForeColor = System.Drawing.Color.White;
             this.buttonCancel.Name = "buttonCancel";
-            this.buttonCancel.MouseLeave += new System.EventHandler(this.button1_MouseLeave);
-            this.buttonCancel.Click += new System.EventHandler(this.button1_Click);
-            this.buttonCancel.MouseEnter += new System.EventHandler(this.button1_MouseEnter);
+            this.buttonCancel.MouseLeave += new System.EventHandler(this.buttonCancel_MouseLeave);
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
+            this.buttonCancel.MouseEnter += new System.EventHandler(this.buttonCancel_MouseEnter);
             // 
             // buttonOK
             // 
@@ -621,7 +621,7 @@ namespace PrineVio.Controls
 
 			// Width is tried first. The height ratio is used only when scaling by width still
 			// leaves the picture taller than MaxHeight.
-			float ratio = (float)MaxWidth / (float)theWidth;
+			float ratio = (float)MaxWidth / theWidth;
 
 			if ((theHeight * ratio) <= MaxHeight) 
 			{
@@ -630,7 +630,7 @@ namespace PrineVio.Controls
 			}
 			else 
 			{
-				ratio = (float)MaxHeight / (float)theHeight;
+				ratio = (float)MaxHeight / theHeight;
 				theWidth = (int)(theWidth * ratio);
 				return new Size(theWidth, MaxHeight);
 			}
@@ -654,7 +654,7 @@ namespace PrineVio.Controls
 					if (bmp.Height > MaxHeight || bmp.Width > MaxWidth) 
 					{
 						Size NewSize = GetDimensions(MaxWidth, MaxHeight, ref bmp);
-						Bitmap newBitMap = new Bitmap((System.Drawing.Image) bmp, NewSize);
+						Bitmap newBitMap = new Bitmap(bmp, NewSize);
 						// The clone's RawFormat is used so the resized file is encoded in the
 						// source format, matching the extension given to NewFileName.
 						newBitMap.Save(NewFileName, bmp.RawFormat);
@@ -764,13 +764,13 @@ namespace PrineVio.Controls
 			}
 		}
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void buttonCancel_Click(object sender, System.EventArgs e)
 		{			
 			((ExplorerForm)this.Parent).Close();
 		}
 
 		#region MouseLeave button
-		private void button1_MouseLeave(object sender, System.EventArgs e)
+		private void buttonCancel_MouseLeave(object sender, System.EventArgs e)
 		{
             // At design time fixed colours are used instead of the Theme colours.
             if (!this.DesignMode)
@@ -821,7 +821,7 @@ namespace PrineVio.Controls
             }
 		}
 
-		private void button1_MouseEnter(object sender, EventArgs e)
+		private void buttonCancel_MouseEnter(object sender, EventArgs e)
 		{
             if (!this.DesignMode)
             {

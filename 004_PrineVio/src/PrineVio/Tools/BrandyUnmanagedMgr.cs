@@ -27,7 +27,7 @@ namespace PrineVio.Tools
         {
             // Frees the library when the object is finalized, so delegates created from it must
             // not be used after that. The result is ignored.
-            bool success = NativeMethods.FreeLibrary(pDll);
+            NativeMethods.FreeLibrary(pDll);
         }
 
         public override string GetDevLangName(string instrument, string lang)
