@@ -241,7 +241,7 @@ namespace PrineVio
                 }
 #endregion
 
-#region BEHICLE NETWORK TESTER configuration
+#region VEHICLE NETWORK TESTER configuration
                 if (cbxT.Checked)
                 {
                     Log.writeLog("Configurazione da quick menu: ck tnet checked");

@@ -491,8 +491,8 @@ namespace PrineVio
               this.setColorTextbox(genericTextbox_foreColor, genericTextbox_bkgColor);
               // combobox custumer dialol
               Color genericCombobox_foreColor = Theme.Instance().GetColor(LIST_COLOR.WF_COMBOBOX_FORE);
-              Color genericComboboxk_bkgColor = Theme.Instance().GetColor(LIST_COLOR.WF_COMBOBOX_BKG);
-              this.setColorCombobox(genericCombobox_foreColor, genericComboboxk_bkgColor);
+              Color genericCombobox_bkgColor = Theme.Instance().GetColor(LIST_COLOR.WF_COMBOBOX_BKG);
+              this.setColorCombobox(genericCombobox_foreColor, genericCombobox_bkgColor);
 
               // Only logo ID 10, as returned by Brandy GetID, hides the category image on the
               // three autodiagnosis pages.

@@ -65,7 +65,7 @@ namespace PrineVio.Configurations
         public const string TXB_CORTEX = "instrument_050";
         public const string TXC_CORTEX = "instrument_051";
         public const string TXM_CORTEX = "instrument_052";
-        public const string TWINPOROBE = "instrument_054";
+        public const string TWINPROBE = "instrument_054";
         public const string NAV_NANO = "instrument_055";
         public const string NANO_SERVICE = "instrument_056";
         public const string AXONE_4_MOBILE = "instrument_057";
@@ -131,9 +131,9 @@ namespace PrineVio.Configurations
             OscilloHTable.Add(AXONE_3_MOBILE, 2);
             OscilloHTable.Add(TRIBOX, 3);
             OscilloHTable.Add(UNIPROBE, 4);
-            OscilloHTable.Add(TWINPOROBE, 5);
+            OscilloHTable.Add(TWINPROBE, 5);
 
-            SignalHTable.Add(TWINPOROBE, 1);
+            SignalHTable.Add(TWINPROBE, 1);
             SignalHTable.Add(UNIPROBE, 2);
 
             MisureHTable.Add(AXONE_2000, 1);

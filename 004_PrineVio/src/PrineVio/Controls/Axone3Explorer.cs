@@ -48,11 +48,11 @@ namespace PrineVio.Controls
         /// </summary>
         private void displaySettingsChanged(object sender, EventArgs e)
         {
-            int iHeigth = Screen.PrimaryScreen.Bounds.Height;
+            int iHeight = Screen.PrimaryScreen.Bounds.Height;
             int iWidth = Screen.PrimaryScreen.Bounds.Width;
 
             int x = (iWidth - Width ) / 2;
-            int y= (iHeigth - Height ) / 2;
+            int y= (iHeight - Height ) / 2;
 
             this.Location = new Point(x, y);
         }
